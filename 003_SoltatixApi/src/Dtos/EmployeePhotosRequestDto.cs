@@ -1,0 +1,12 @@
+using Microsoft.AspNetCore.Authentication;
+using Microsoft.AspNetCore.Authentication.JwtBearer;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Soltatix.ApiProtocol.Camera;
+
+namespace Soltatix.Api.Dtos;
+
+public class EmployeePhotosRequestDto
+{
+    public IFormFileCollection? Files { get; set; }
+}

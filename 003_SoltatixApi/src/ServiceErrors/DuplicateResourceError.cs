@@ -1,0 +1,6 @@
+namespace Soltatix.Api.ServiceErrors;
+
+/// <summary>
+/// Error kind for a request carrying the same resource twice.
+/// </summary>
+public record DuplicateResourceError(string Error) : ServiceError(Error);
