@@ -34,8 +34,8 @@ public class BranchesController : ControllerBase
     [HttpPost]
     public async Task<Results<Ok<BranchResponseDto>, Conflict<string>, UnprocessableEntity<string>, ForbidHttpResult>> Create([FromBody] BranchRequestDto request)
     {
-        // Creating needs Manage on every branch (ForAll), since no id exists yet to check against.
-        var allowed = await permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.ForAll<Branch>(AccessType.Manage));
+        // Creating needs Write on every branch (ForAll), since no id exists yet to check against.
+        var allowed = await permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.ForAll<Branch>(AccessType.Write));
         if (!allowed)
         {
             return TypedResults.Forbid();
@@ -80,7 +80,7 @@ public class BranchesController : ControllerBase
         int id,
         [FromBody] BranchRequestDto request)
     {
-        var allowed = await permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Branch>(id, AccessType.Manage));
+        var allowed = await permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Branch>(id, AccessType.Write));
         if (!allowed)
         {
             return TypedResults.Forbid();
@@ -104,7 +104,7 @@ public class BranchesController : ControllerBase
     [HttpDelete("{id:int}")]
     public async Task<Results<Ok, NotFound<string>, ForbidHttpResult>> Delete(int id)
     {
-        var allowed = await permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Branch>(id, AccessType.Manage));
+        var allowed = await permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Branch>(id, AccessType.Write));
         if (!allowed)
         {
             return TypedResults.Forbid();

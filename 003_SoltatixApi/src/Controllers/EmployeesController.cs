@@ -45,7 +45,7 @@ public class EmployeesController : ControllerBase
     {
         // Permission is checked before the lookup, so a caller without view rights gets 403 even
         // for an id that does not exist, rather than learning from a 404 whether it exists.
-        var canView = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(id, AccessType.View));
+        var canView = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(id, AccessType.Read));
         if (!canView)
             return TypedResults.Forbid();
 
@@ -79,7 +79,7 @@ public class EmployeesController : ControllerBase
     public async Task<Results<Ok<EmployeeResponseDto>, UnprocessableEntity<string>, ForbidHttpResult>> Create(
         [FromBody] EmployeeRequestDto request)
     {
-        var canCreate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.ForAll<Employee>(AccessType.Delete));
+        var canCreate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.ForAll<Employee>(AccessType.Write));
         if (!canCreate)
             return TypedResults.Forbid();
 
@@ -100,7 +100,7 @@ public class EmployeesController : ControllerBase
         int employeeId,
         [FromForm] EmployeePhotosRequestDto request)
     {
-        var canUpdate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(employeeId, AccessType.Delete));
+        var canUpdate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(employeeId, AccessType.Write));
         if (!canUpdate)
             return TypedResults.Forbid();
 
@@ -113,7 +113,7 @@ public class EmployeesController : ControllerBase
     [HttpDelete("{employeeId:int}/photos/{photoId:int}")]
     public async Task<Results<Ok, UnprocessableEntity<string>, ForbidHttpResult>> DeletePhoto(int employeeId, int photoId)
     {
-        var canUpdate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(employeeId, AccessType.Delete));
+        var canUpdate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(employeeId, AccessType.Write));
         if (!canUpdate)
             return TypedResults.Forbid();
 
@@ -128,7 +128,7 @@ public class EmployeesController : ControllerBase
         int id,
         [FromBody] EmployeeRequestDto request)
     {
-        var canUpdate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(id, AccessType.Delete));
+        var canUpdate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(id, AccessType.Write));
         if (!canUpdate)
             return TypedResults.Forbid();
 
@@ -149,7 +149,7 @@ public class EmployeesController : ControllerBase
     [HttpDelete("{id:int}")]
     public async Task<Results<Ok, NotFound<string>, ForbidHttpResult>> Delete(int id)
     {
-        var canDelete = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(id, AccessType.Delete));
+        var canDelete = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<Employee>(id, AccessType.Write));
         if (!canDelete)
             return TypedResults.Forbid();
 

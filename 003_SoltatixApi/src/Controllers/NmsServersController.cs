@@ -42,7 +42,7 @@ public class NmsServersController : ControllerBase
     {
         // The permission check runs before the lookup, so a caller without view rights gets 403
         // even for an id that does not exist and cannot probe which ids exist.
-        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<NmsServer>(id, AccessType.View));
+        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<NmsServer>(id, AccessType.Read));
         if (!isAllowed)
             return TypedResults.Forbid();
         var (server, error) = await _nmsServerService.GetById(id);
@@ -63,7 +63,7 @@ public class NmsServersController : ControllerBase
     {
         // Creating needs edit rights over all servers, since no per-server permission can exist
         // before the server does.
-        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.ForAll<NmsServer>(AccessType.Edit));
+        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.ForAll<NmsServer>(AccessType.Write));
         if (!isAllowed)
             return TypedResults.Forbid();
         var (server, error) = await _nmsServerService.Create(request);
@@ -83,7 +83,7 @@ public class NmsServersController : ControllerBase
     {
         // Changing a server needs edit access to that particular id, not the blanket rights
         // required by Create.
-        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<NmsServer>(id, AccessType.Edit));
+        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<NmsServer>(id, AccessType.Write));
         if (!isAllowed)
             return TypedResults.Forbid();
         var (server, error) = await _nmsServerService.Update(id, request);
@@ -96,7 +96,7 @@ public class NmsServersController : ControllerBase
     [HttpDelete("{id:int}")]
     public async Task<Results<Ok, NotFound<string>, ForbidHttpResult>> Delete(int id)
     {
-        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<NmsServer>(id, AccessType.Edit));
+        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<NmsServer>(id, AccessType.Write));
         if (!isAllowed)
             return TypedResults.Forbid();
         var error = await _nmsServerService.Delete(id);
@@ -112,7 +112,7 @@ public class NmsServersController : ControllerBase
     {
         // Resynchronising counts as an edit, so it needs the same per-server right as Update and
         // Delete.
-        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<NmsServer>(id, AccessType.Edit));
+        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<NmsServer>(id, AccessType.Write));
         if (!isAllowed)
             return TypedResults.Forbid();
         var (server, error) = await _nmsServerService.SyncServer(id);

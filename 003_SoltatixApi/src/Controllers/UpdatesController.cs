@@ -29,7 +29,7 @@ public class UpdatesController : ControllerBase
     {
         // Checking is gated by the same edit right on the Update functionality as installing, so
         // view-only users cannot trigger the check.
-        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<AppFunctionality>(AppFunctionality.Update.Id, AccessType.Edit));
+        var isAllowed = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<AppFunctionality>(AppFunctionality.Update.Id, AccessType.Write));
         if (!isAllowed)
             return TypedResults.Forbid();
 
@@ -45,12 +45,12 @@ public class UpdatesController : ControllerBase
         Results<Ok, NotFound, ForbidHttpResult>
     > DownloadAndInstallUpdate()
     {
-        var canUpdate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<AppFunctionality>(AppFunctionality.Update.Id, AccessType.Edit));
+        var canUpdate = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<AppFunctionality>(AppFunctionality.Update.Id, AccessType.Write));
         if (!canUpdate)
             return TypedResults.Forbid();
         // Installation ends with a restart, so the caller must hold both the Update and the
         // Restart rights; either one alone gets 403.
-        var canRestart = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<AppFunctionality>(AppFunctionality.Restart.Id, AccessType.Edit));
+        var canRestart = await _permissionsService.IsUserAllowed(User.GetUserId(), PermissionKey.For<AppFunctionality>(AppFunctionality.Restart.Id, AccessType.Write));
         if (!canRestart)
             return TypedResults.Forbid();
         var installed = await _updaterService.DownloadAndInstallNewVersion();

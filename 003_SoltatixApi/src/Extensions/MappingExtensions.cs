@@ -1,6 +1,4 @@
 using Soltatix.ApiProtocol.Branch;
-using Soltatix.ApiProtocol.BranchEmployee;
-using Soltatix.ApiProtocol.Camera;
 using Soltatix.ApiProtocol.Department;
 using Soltatix.ApiProtocol.Employee;
 using Soltatix.ApiProtocol.MonitoringWindow;

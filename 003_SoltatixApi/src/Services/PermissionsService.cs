@@ -1,7 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using Soltatix.Api.Db;
 using Soltatix.Api.Repositories;
-using Soltatix.Api.RequestContext;
+using Soltatix.Models;
 using Soltatix.ApiProtocol.Permission;
 using Soltatix.Models.Entities;
 using Soltatix.Models.Interfaces;

@@ -98,7 +98,7 @@ public class UsersService
         return users.Select(u => u.ToResponseDto()).ToList();
     }
 
-    public async Task<(UserResponseDto?, ServiceError?)> GetUserAsync(int id)
+    public async Task<(UserResponseDto? Dto, ServiceError? Error)> GetUserAsync(int id)
     {
         await using var db = await _dbFactory.CreateDbContextAsync();
         var user = await db.Users.AsNoTracking()

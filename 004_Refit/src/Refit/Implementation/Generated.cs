@@ -6,7 +6,7 @@ namespace Refit.Implementation
     [global::Soltatix.ApiClientsRefitInternalGenerated.Preserve]
     [global::System.Reflection.Obfuscation(Exclude=true)]
     [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-    internal static class Generated
+    internal static class GeneratedSoltatix_ApiClients
     {
         /// <summary>
         /// Runs once when this assembly loads, before any of its code. The attribute below keeps
@@ -14,7 +14,7 @@ namespace Refit.Implementation
         /// even though nothing names them directly.
         /// </summary>
         [global::System.Runtime.CompilerServices.ModuleInitializer]
-        [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.All, typeof(global::Refit.Implementation.Generated))]
+        [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.All, typeof(global::Refit.Implementation.GeneratedSoltatix_ApiClients))]
         public static void Initialize()
         {
         }

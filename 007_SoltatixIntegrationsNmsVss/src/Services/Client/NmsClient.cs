@@ -108,7 +108,7 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
     /// Only a login failure is turned into loggedIn = false; connection errors and other exceptions
     /// still propagate.
     /// </summary>
-    public async Task<NmsServerInfo> GetServerInfo(CancellationToken token = default)
+    public async Task<NmsServerInfo?> GetServerInfo(CancellationToken token = default)
     {
         string? version = null;
         var loggedIn = true;

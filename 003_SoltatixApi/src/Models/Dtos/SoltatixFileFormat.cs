@@ -1,0 +1,7 @@
+namespace Soltatix.Models.Dtos;
+
+public enum SoltatixFileFormat
+{
+    Unknown,
+    Image
+}

@@ -1,0 +1,3 @@
+namespace Soltatix.ApiProtocol.Permission;
+
+public record PermissionDto(int Id, int UserId, string Key);

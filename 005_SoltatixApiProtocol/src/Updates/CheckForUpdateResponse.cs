@@ -1,0 +1,3 @@
+namespace Soltatix.ApiProtocol.Updates;
+
+public record CheckForUpdateResponse(string NewVersion);
