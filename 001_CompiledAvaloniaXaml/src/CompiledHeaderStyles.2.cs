@@ -169,7 +169,7 @@ namespace CompiledAvaloniaXaml
                     RelativeSource = relativeSource
                 };
 
-                return bindingExtension.ProvideValue(serviceProvider);
+                return bindingExtension.ProvideValue(CreateContext(serviceProvider));
             }
         }
     }

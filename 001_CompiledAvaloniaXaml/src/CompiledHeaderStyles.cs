@@ -317,7 +317,7 @@ namespace CompiledAvaloniaXaml
 
                 // ProvideValue needs the template's service provider so that the np: prefix in
                 // attached-property paths can be resolved.
-                return bindingExtension.ProvideValue(serviceProvider);
+                return bindingExtension.ProvideValue(CreateContext(serviceProvider));
             }
         }
     }

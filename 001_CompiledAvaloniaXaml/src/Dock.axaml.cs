@@ -48,7 +48,7 @@ namespace CompiledAvaloniaXaml
                 object value18 = mark16;
                 parent3.AvaloniaNameScope.Register("HeaderControl", value18);
                 // Template="{TemplateBinding StackDockGroup.HeaderControlTemplate}"
-                global::Avalonia.Data.TemplateBinding bind20 = new global::Avalonia.Data.TemplateBinding(global::GARVEDOR.Ava.UniDock.StackDockGroup.HeaderControlTemplateProperty);
+                global::Avalonia.Data.TemplateBinding bind20 = new global::Avalonia.Data.TemplateBinding(global::NP.Ava.UniDock.StackDockGroup.HeaderControlTemplateProperty);
                 // The header's template comes from StackDockGroup.HeaderControlTemplate on the
                 // templated parent. Changing that property re-templates the header.
                 global::Avalonia.AvaloniaObjectExtensions.Bind(obj15, global::Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty, bind20.ProvideValue(), null);
@@ -68,7 +68,7 @@ namespace CompiledAvaloniaXaml
                 int value27 = 1;
                 ((global::Avalonia.AvaloniaObject)(obj21)).SetValue<int>(global::Avalonia.Controls.Grid.RowProperty, value27, global::Avalonia.Data.BindingPriority.Template);
                 global::Avalonia.Controls.Grid temp28 = ((global::Avalonia.Controls.Grid)(obj21));
-                global::Avalonia.AttachedProperty<global::Avalonia.Controls.Control> prop29 = global::GARVEDOR.Ava.Visuals.Behaviors.OverlayBehavior.OverlayedControlProperty;
+                global::Avalonia.AttachedProperty<global::Avalonia.Controls.Control> prop29 = global::NP.Ava.Visuals.Behaviors.OverlayBehavior.OverlayedControlProperty;
                 // OverlayedControl="{Binding RelativeSource={RelativeSource TemplatedParent}}"
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind30 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension();
                 parent3.PushParent(bind30);
@@ -89,7 +89,7 @@ namespace CompiledAvaloniaXaml
                 parent3.ProvideTargetProperty = null;
                 global::Avalonia.AvaloniaObjectExtensions.Bind(temp28, prop29, value34, null);
                 global::Avalonia.Controls.Grid temp35 = ((global::Avalonia.Controls.Grid)(obj21));
-                global::Avalonia.AttachedProperty<global::System.Object> prop36 = global::GARVEDOR.Ava.Visuals.Behaviors.OverlayBehavior.ContentProperty;
+                global::Avalonia.AttachedProperty<global::System.Object> prop36 = global::NP.Ava.Visuals.Behaviors.OverlayBehavior.ContentProperty;
                 // Content="{Binding RelativeSource={RelativeSource TemplatedParent}, Converter={x:Static ToControlContainerConverter.Instance}}"
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind37 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension();
                 parent3.PushParent(bind37);
@@ -101,7 +101,7 @@ namespace CompiledAvaloniaXaml
                 // The templated parent is wrapped by ToControlContainerConverter before it becomes
                 // the overlay content. The drop panel's Control.* bindings resolve through that
                 // wrapped object.
-                bind37.Converter = global::GARVEDOR.Ava.Visuals.Converters.ToControlContainerConverter.Instance;
+                bind37.Converter = global::NP.Ava.Visuals.Converters.ToControlContainerConverter.Instance;
                 parent3.PopParent();
                 parent3.ProvideTargetProperty = prop36;
                 global::Avalonia.Data.Binding value38 = bind37.ProvideValue(((global::System.IServiceProvider)((object)parent3)));
@@ -110,14 +110,14 @@ namespace CompiledAvaloniaXaml
                 // overrides it.
                 XamlDynamicSetters.ke(temp35, global::Avalonia.Data.BindingPriority.Template, value38);
                 global::Avalonia.Controls.Grid temp40 = ((global::Avalonia.Controls.Grid)(obj21));
-                global::Avalonia.AttachedProperty<global::System.Boolean> prop41 = global::GARVEDOR.Ava.Visuals.Behaviors.OverlayBehavior.IsOpenProperty;
+                global::Avalonia.AttachedProperty<global::System.Boolean> prop41 = global::NP.Ava.Visuals.Behaviors.OverlayBehavior.IsOpenProperty;
                 // IsOpen = ShowCompass of the templated parent OR its CurrentSplitterPosition is not null
                 global::Avalonia.Data.MultiBinding bind42 = new global::Avalonia.Data.MultiBinding();
                 parent3.PushParent(bind42);
                 global::Avalonia.Data.MultiBinding ParentStack43 = bind42;
                 // OrConverter combines the two boolean inputs added below. Their order does not
                 // change the result.
-                ParentStack43.Converter = global::GARVEDOR.Ava.Visuals.Converters.OrConverter.Instance;
+                ParentStack43.Converter = global::NP.Ava.Visuals.Converters.OrConverter.Instance;
                 global::System.Collections.Generic.IList<global::Avalonia.Data.IBinding> prop44 = ParentStack43.Bindings;
                 // {Binding ShowCompass, RelativeSource={RelativeSource TemplatedParent}}
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind45 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension();
@@ -163,7 +163,7 @@ namespace CompiledAvaloniaXaml
                 // overlay closes during that kind of drag.
                 global::Avalonia.AvaloniaObjectExtensions.Bind(temp40, prop41, bind42, null);
                 global::Avalonia.Controls.Grid temp60 = ((global::Avalonia.Controls.Grid)(obj21));
-                global::Avalonia.AttachedProperty<global::Avalonia.Controls.Templates.IDataTemplate> prop61 = global::GARVEDOR.Ava.Visuals.Behaviors.OverlayBehavior.ContentTemplateProperty;
+                global::Avalonia.AttachedProperty<global::Avalonia.Controls.Templates.IDataTemplate> prop61 = global::NP.Ava.Visuals.Behaviors.OverlayBehavior.ContentTemplateProperty;
                 global::Avalonia.Markup.Xaml.Templates.DataTemplate obj101 = new global::Avalonia.Markup.Xaml.Templates.DataTemplate();
                 parent3.PushParent(obj101);
                 // The drop panel is not built here. The template stores a factory that calls
@@ -233,12 +233,12 @@ namespace CompiledAvaloniaXaml
                 parent102.PushParent(obj104);
                 // The panel is added to the grid before its bindings are attached, and EndInit
                 // runs only after all of them are in place.
-                global::GARVEDOR.Ava.UniDock.DropPanelWithCompass obj107 = new global::GARVEDOR.Ava.UniDock.DropPanelWithCompass();
+                global::NP.Ava.UniDock.DropPanelWithCompass obj107 = new global::NP.Ava.UniDock.DropPanelWithCompass();
                 ((global::System.ComponentModel.ISupportInitialize)(obj107)).BeginInit();
                 obj104.Children.Add(obj107);
                 parent102.PushParent(obj107);
                 // np:GridPartsResizeBehavior.CurrentSplitterPosition="{Binding Control.(np:GridPartsResizeBehavior.CurrentSplitterPosition)}"
-                global::Avalonia.AttachedProperty<double?> prop108 = global::GARVEDOR.Ava.Visuals.Behaviors.GridPartsResizeBehavior.CurrentSplitterPositionProperty;
+                global::Avalonia.AttachedProperty<double?> prop108 = global::NP.Ava.Visuals.Behaviors.GridPartsResizeBehavior.CurrentSplitterPositionProperty;
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind109 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension();
                 // The Control.* paths resolve against the template's data context rather than a
                 // RelativeSource. They rely on the overlay's Content being the object produced by
@@ -249,7 +249,7 @@ namespace CompiledAvaloniaXaml
                 parent102.ProvideTargetProperty = null;
                 global::Avalonia.AvaloniaObjectExtensions.Bind(obj107, prop108, value110, null);
                 // TheOrientation="{Binding Control.TheOrientation}"
-                global::Avalonia.StyledProperty<global::Avalonia.Layout.Orientation?> prop111 = global::GARVEDOR.Ava.UniDock.DropPanelWithCompass.TheOrientationProperty;
+                global::Avalonia.StyledProperty<global::Avalonia.Layout.Orientation?> prop111 = global::NP.Ava.UniDock.DropPanelWithCompass.TheOrientationProperty;
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind112 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension();
                 bind112.Path = "Control.TheOrientation";
                 parent102.ProvideTargetProperty = prop111;
@@ -259,7 +259,7 @@ namespace CompiledAvaloniaXaml
                 // through unchanged.
                 global::Avalonia.AvaloniaObjectExtensions.Bind(obj107, prop111, value113, null);
                 // ShowSeparator="{Binding Control.(np:GridPartsResizeBehavior.CurrentSplitterPosition), Converter={x:Static ObjectConverters.IsNotNull}}"
-                global::Avalonia.StyledProperty<bool> prop114 = global::GARVEDOR.Ava.UniDock.DropPanelWithCompass.ShowSeparatorProperty;
+                global::Avalonia.StyledProperty<bool> prop114 = global::NP.Ava.UniDock.DropPanelWithCompass.ShowSeparatorProperty;
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind115 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension();
                 bind115.Path = "Control.(np:GridPartsResizeBehavior.CurrentSplitterPosition)";
                 bind115.Converter = global::Avalonia.Data.Converters.ObjectConverters.IsNotNull;
@@ -271,7 +271,7 @@ namespace CompiledAvaloniaXaml
                 // the compass, and any value, including 0, shows the separator.
                 global::Avalonia.AvaloniaObjectExtensions.Bind(obj107, prop114, value116, null);
                 // ShowCompass="{Binding Control.(np:GridPartsResizeBehavior.CurrentSplitterPosition), Converter={x:Static ObjectConverters.IsNull}}"
-                global::Avalonia.StyledProperty<bool> prop117 = global::GARVEDOR.Ava.UniDock.DropPanelWithCompass.ShowCompassProperty;
+                global::Avalonia.StyledProperty<bool> prop117 = global::NP.Ava.UniDock.DropPanelWithCompass.ShowCompassProperty;
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind118 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension();
                 bind118.Path = "Control.(np:GridPartsResizeBehavior.CurrentSplitterPosition)";
                 bind118.Converter = global::Avalonia.Data.Converters.ObjectConverters.IsNull;
@@ -280,7 +280,7 @@ namespace CompiledAvaloniaXaml
                 parent102.ProvideTargetProperty = null;
                 global::Avalonia.AvaloniaObjectExtensions.Bind(obj107, prop117, value119, null);
                 // ShowHull="{Binding Control.IsGroupLocked}"
-                global::Avalonia.StyledProperty<bool> prop120 = global::GARVEDOR.Ava.UniDock.DropPanelWithCompass.ShowHullProperty;
+                global::Avalonia.StyledProperty<bool> prop120 = global::NP.Ava.UniDock.DropPanelWithCompass.ShowHullProperty;
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind121 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension("Control.IsGroupLocked");
                 parent102.ProvideTargetProperty = prop120;
                 global::Avalonia.Data.Binding value122 = bind121.ProvideValue(((global::System.IServiceProvider)((object)parent102)));
@@ -291,25 +291,25 @@ namespace CompiledAvaloniaXaml
                 // offers only the center drop.
                 global::Avalonia.AvaloniaObjectExtensions.Bind(obj107, prop120, value122, null);
                 // AllowHorizontalDocking="{Binding Control.IsGroupLocked}"
-                global::Avalonia.StyledProperty<bool> prop123 = global::GARVEDOR.Ava.UniDock.DropPanelWithCompass.AllowHorizontalDockingProperty;
+                global::Avalonia.StyledProperty<bool> prop123 = global::NP.Ava.UniDock.DropPanelWithCompass.AllowHorizontalDockingProperty;
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind124 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension("Control.IsGroupLocked");
                 parent102.ProvideTargetProperty = prop123;
                 global::Avalonia.Data.Binding value125 = bind124.ProvideValue(((global::System.IServiceProvider)((object)parent102)));
                 parent102.ProvideTargetProperty = null;
                 global::Avalonia.AvaloniaObjectExtensions.Bind(obj107, prop123, value125, null);
                 // AllowVerticalDocking="{Binding Control.IsGroupLocked}"
-                global::Avalonia.StyledProperty<bool> prop126 = global::GARVEDOR.Ava.UniDock.DropPanelWithCompass.AllowVerticalDockingProperty;
+                global::Avalonia.StyledProperty<bool> prop126 = global::NP.Ava.UniDock.DropPanelWithCompass.AllowVerticalDockingProperty;
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind127 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension("Control.IsGroupLocked");
                 parent102.ProvideTargetProperty = prop126;
                 global::Avalonia.Data.Binding value128 = bind127.ProvideValue(((global::System.IServiceProvider)((object)parent102)));
                 parent102.ProvideTargetProperty = null;
                 global::Avalonia.AvaloniaObjectExtensions.Bind(obj107, prop126, value128, null);
                 // AllowCenterDocking="{Binding Control.IsGroupLocked, Converter={x:Static BoolConverters.Not}}"
-                global::Avalonia.StyledProperty<bool> prop129 = global::GARVEDOR.Ava.UniDock.DropPanelWithCompass.AllowCenterDockingProperty;
+                global::Avalonia.StyledProperty<bool> prop129 = global::NP.Ava.UniDock.DropPanelWithCompass.AllowCenterDockingProperty;
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind130 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension("Control.IsGroupLocked");
                 // Not inverts IsGroupLocked, so center docking is allowed exactly when the group
                 // is unlocked. This keeps center docking opposite to the edge options bound above.
-                bind130.Converter = global::GARVEDOR.Ava.Visuals.Converters.BoolConverters.Not;
+                bind130.Converter = global::Avalonia.Data.Converters.BoolConverters.Not;
                 parent102.ProvideTargetProperty = prop129;
                 global::Avalonia.Data.Binding value131 = bind130.ProvideValue(((global::System.IServiceProvider)((object)parent102)));
                 parent102.ProvideTargetProperty = null;
@@ -346,7 +346,7 @@ namespace CompiledAvaloniaXaml
                 // brush is chosen by whoever styles that control.
                 global::Avalonia.AvaloniaObjectExtensions.Bind(ParentStack124, global::Avalonia.Controls.Panel.BackgroundProperty, bind125.ProvideValue(), null);
                 global::Avalonia.Controls.Grid temp127 = obj118;
-                global::Avalonia.AttachedProperty<global::System.Boolean> prop128 = global::GARVEDOR.Ava.Visuals.Behaviors.OverlayBehavior.IsOpenProperty;
+                global::Avalonia.AttachedProperty<global::System.Boolean> prop128 = global::NP.Ava.Visuals.Behaviors.OverlayBehavior.IsOpenProperty;
                 // IsOpen="{Binding ShowCompass, RelativeSource={RelativeSource TemplatedParent}}"
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind129 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension();
                 parent116.PushParent(bind129);
@@ -366,7 +366,7 @@ namespace CompiledAvaloniaXaml
                 // ShowCompass becomes false.
                 global::Avalonia.AvaloniaObjectExtensions.Bind(temp127, prop128, value133, null);
                 global::Avalonia.Controls.Grid temp134 = obj118;
-                global::Avalonia.AttachedProperty<global::System.Object> prop135 = global::GARVEDOR.Ava.Visuals.Behaviors.OverlayBehavior.ContentProperty;
+                global::Avalonia.AttachedProperty<global::System.Object> prop135 = global::NP.Ava.Visuals.Behaviors.OverlayBehavior.ContentProperty;
                 // Content="{Binding RelativeSource={RelativeSource TemplatedParent}, Converter={x:Static ToControlContainerConverter.Instance}}"
                 global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension bind136 = new global::Avalonia.Markup.Xaml.MarkupExtensions.ReflectionBindingExtension();
                 parent116.PushParent(bind136);
@@ -376,19 +376,19 @@ namespace CompiledAvaloniaXaml
                 global::Avalonia.Data.RelativeSource rs139 = rso138.ProvideValue(((global::System.IServiceProvider)((object)parent116)));
                 parent116.ProvideTargetProperty = null;
                 ParentStack137.RelativeSource = rs139;
-                ParentStack137.Converter = global::GARVEDOR.Ava.Visuals.Converters.ToControlContainerConverter.Instance;
+                ParentStack137.Converter = global::NP.Ava.Visuals.Converters.ToControlContainerConverter.Instance;
                 parent116.PopParent();
                 parent116.ProvideTargetProperty = prop135;
                 global::Avalonia.Data.Binding value140 = bind136.ProvideValue(((global::System.IServiceProvider)((object)parent116)));
                 parent116.ProvideTargetProperty = null;
                 XamlDynamicSetters.ke(temp134, global::Avalonia.Data.BindingPriority.Template, value140);
                 global::Avalonia.Controls.Grid temp141 = obj118;
-                global::Avalonia.AttachedProperty<global::Avalonia.Controls.Templates.IDataTemplate> prop142 = global::GARVEDOR.Ava.Visuals.Behaviors.OverlayBehavior.ContentTemplateProperty;
+                global::Avalonia.AttachedProperty<global::Avalonia.Controls.Templates.IDataTemplate> prop142 = global::NP.Ava.Visuals.Behaviors.OverlayBehavior.ContentTemplateProperty;
                 global::Avalonia.Markup.Xaml.Templates.DataTemplate obj143 = new global::Avalonia.Markup.Xaml.Templates.DataTemplate();
                 parent116.PushParent(obj143);
                 // As in the group template, the content is built lazily by the factory each time
                 // the overlay needs it.
-                obj143.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&Build_36), ((global::System.IServiceProvider)((object)parent116)));
+                obj143.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&BuildDropPanelContent), ((global::System.IServiceProvider)((object)parent116)));
                 parent116.PopParent();
                 ((global::Avalonia.AvaloniaObject)(temp141)).SetValue<global::Avalonia.Controls.Templates.IDataTemplate>(prop142, obj143, global::Avalonia.Data.BindingPriority.Template);
                 // This pops the root grid. The push and pop calls must stay balanced before

@@ -8,9 +8,9 @@ using Avalonia.Data.Converters;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.Templates;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
-using GARVEDOR.Ava.UniDock;
-using GARVEDOR.Ava.Visuals.Behaviors;
-using GARVEDOR.Ava.Visuals.Converters;
+using NP.Ava.UniDock;
+using NP.Ava.Visuals.Behaviors;
+using NP.Ava.Visuals.Converters;
 
 namespace CompiledAvaloniaXaml
 {
@@ -260,7 +260,7 @@ namespace CompiledAvaloniaXaml
 
                 DataTemplate compassTemplate = new DataTemplate();
                 compassTemplate.Content =
-                    XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(BuildCompassOverlay, provider);
+                    XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(BuildDropPanelContent, provider);
                 overlayWindowHolder.SetValue(OverlayBehavior.ContentTemplateProperty, compassTemplate, BindingPriority.Template);
 
                 return border;

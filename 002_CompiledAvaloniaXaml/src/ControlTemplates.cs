@@ -7,8 +7,8 @@ using Avalonia.Controls.Shapes;
 using Avalonia.Data;
 using Avalonia.Input;
 using Avalonia.Layout;
-using GARVEDOR.Ava.Visuals.Behaviors;
-using GARVEDOR.Ava.Visuals.Controls;
+using NP.Ava.Visuals.Behaviors;
+using NP.Ava.Visuals.Controls;
 
 namespace CompiledAvaloniaXaml
 {

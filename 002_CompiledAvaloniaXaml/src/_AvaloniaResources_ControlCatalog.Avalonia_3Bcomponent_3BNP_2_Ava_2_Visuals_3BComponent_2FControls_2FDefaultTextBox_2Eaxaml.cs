@@ -8,7 +8,7 @@ using Avalonia.Data.Converters;
 using Avalonia.Input;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
-using GARVEDOR.Ava.Visuals.Controls;
+using NP.Ava.Visuals.Controls;
 namespace CompiledAvaloniaXaml {
     public partial class ControlTemplates
     {

@@ -1,10 +1,8 @@
-using System.Diagnostics;
-using System.Net.Http.Json;
 using Microsoft.Extensions.Options;
 using Soltatix.Api.AppSettings;
 using Soltatix.ApiProtocol.Updates;
-using Soltatix.Utils;
 using Soltatix.Utils.Attributes.DiService;
+using Soltatix.Utils.Helpers;
 
 namespace Soltatix.Api.Services;
 
@@ -22,21 +20,15 @@ public class AppUpdaterService(IOptions<UpdateSettings> updateSettings, ILogger<
     /// </summary>
     public async Task<CheckForUpdateResponse?> CheckForUpdates()
     {
-        var current = typeof(AppUpdaterService).Assembly.GetName().Version!;
         try
         {
-            using var client = new HttpClient();
-            var latest = await client.GetFromJsonAsync<CheckForUpdateResponse>($"{FeedUrl}/{ProgramName}/latest");
-            if (latest is null || !Version.TryParse(latest.NewVersion, out var newVersion) || newVersion <= current)
-            {
-                return null;
-            }
-
-            return latest;
+            var newVersion = await UpdateFeed.GetNewerVersion(updateSettings.Value.FeedUrl, ProgramName,
+                typeof(AppUpdaterService).Assembly.GetName().Version!);
+            return newVersion is null ? null : new CheckForUpdateResponse(newVersion);
         }
         catch (HttpRequestException ex)
         {
-            logger.LogError(ex, "Could not reach the update feed at {FeedUrl}", FeedUrl);
+            logger.LogError(ex, "Could not reach the update feed at {FeedUrl}", updateSettings.Value.FeedUrl);
             return null;
         }
     }
@@ -49,21 +41,8 @@ public class AppUpdaterService(IOptions<UpdateSettings> updateSettings, ILogger<
             return false;
         }
 
-        using var client = new HttpClient();
-        var package = await client.GetByteArrayAsync($"{FeedUrl}/{ProgramName}/{update.NewVersion}/package");
-        var packageDirectory = Path.Join(SoltatixDirectories.FilesRootDirectory, "Updates");
-        Directory.CreateDirectory(packageDirectory);
-        var packagePath = Path.Join(packageDirectory, $"{ProgramName}-{update.NewVersion}.sh");
-        await File.WriteAllBytesAsync(packagePath, package);
-        if (!OperatingSystem.IsWindows())
-        {
-            File.SetUnixFileMode(packagePath, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
-        }
-
+        var packagePath = await UpdateFeed.DownloadAndStartPackage(updateSettings.Value.FeedUrl, ProgramName, update.NewVersion);
         logger.LogInformation("Installing server version {Version} from {PackagePath}", update.NewVersion, packagePath);
-        Process.Start(new ProcessStartInfo(packagePath) { UseShellExecute = false });
         return true;
     }
-
-    private string FeedUrl => updateSettings.Value.FeedUrl.TrimEnd('/');
 }

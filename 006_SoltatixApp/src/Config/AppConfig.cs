@@ -16,6 +16,7 @@ public class AppConfig
     private string? _accessToken;
     private string? _backendUrl;
     private UserResponseDto? _userInfo;
+    private string _updateFeedUrl = "http://localhost:5080";
 
     public string? AccessToken
     {
@@ -44,6 +45,19 @@ public class AppConfig
         set
         {
             _userInfo = value;
+            SaveConfig();
+        }
+    }
+
+    /// <summary>
+    /// Address of the update feed that names the newest client version and serves its package.
+    /// </summary>
+    public string UpdateFeedUrl
+    {
+        get => _updateFeedUrl;
+        set
+        {
+            _updateFeedUrl = value;
             SaveConfig();
         }
     }

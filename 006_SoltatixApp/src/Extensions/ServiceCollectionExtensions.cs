@@ -18,7 +18,7 @@ public static class ServiceCollectionExtensions
         // rebuilding clients.
         var restSettings = new RefitSettings
         {
-            AuthorizationHeaderValueGetter = (_, _) => Task.FromResult(AppConfig.Instance.AccessToken ?? string.Empty),
+            AuthorizationHeaderValueGetter = (_, _) => ValueTask.FromResult(AppConfig.Instance.AccessToken ?? string.Empty),
         };
         
         // Transient registration means each resolve builds a client against the BackendUrl current

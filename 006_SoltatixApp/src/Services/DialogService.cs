@@ -23,7 +23,7 @@ public class DialogService
         BackupDialogOwner = owner;
     }
 
-    public async Task<(FormDialogClosingStrategy, TResult)> OpenFormAsync<TResult>(FormViewModelBase<TResult> formVm, Control? owner = null) 
+    public async Task<(FormDialogClosingStrategy, TResult)> OpenFormAsync<TResult>(FormViewModelBase<TResult> formViewModel, Control? owner = null) 
         where TResult : class
     {
         // An explicit owner wins; the backup is used only when none is passed.
@@ -35,8 +35,8 @@ public class DialogService
         
         var formWindowVm = new FormWindowViewModel
         {
-            Title = formVm.Title,
-            FormViewModel = formVm,
+            Title = formViewModel.Title,
+            FormViewModel = formViewModel,
         };
         var formWindow = new FormWindow
         {
@@ -52,7 +52,7 @@ public class DialogService
         else
             Serilog.Log.Error("TopLevel of {Owner} is neither MainWindow nor LoginWindow.", dialogOwner.Name);
         // When no dialog was shown, this returns the form's initial strategy and model unchanged.
-        return (formWindowVm.DialogClosingStrategy, formVm.FormModel);
+        return (formWindowVm.DialogClosingStrategy, formViewModel.FormModel);
     }
 
     public async Task<List<IStorageFile>> OpenFileSelectionDialogAsync(Control? owner = null)

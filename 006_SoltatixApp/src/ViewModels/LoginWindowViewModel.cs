@@ -81,7 +81,7 @@ public partial class LoginWindowViewModel : ViewModelBase {
             var response = await _authApiClient.Value.Login(LoginRequest);
 
             if (!response.IsSuccessful) {
-                NotifyError(response.Error?.ReasonPhrase ?? "Unknown error");
+                NotifyError(response.Error?.Message ?? "Unknown error");
                 return;
             }
 

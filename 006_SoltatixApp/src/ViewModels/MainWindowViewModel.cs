@@ -9,7 +9,6 @@ using Soltatix.ApiClients.Declarations;
 using Soltatix.App.Config;
 using Soltatix.App.Services;
 using Soltatix.App.ViewModels.Pages;
-using Soltatix.App.ViewModels.UserControls;
 
 namespace Soltatix.App.ViewModels;
 
@@ -42,19 +41,19 @@ public partial class MainWindowViewModel : ViewModelBase {
     private async Task OpenPageAsync(string name) {
         // Names other than the four listed pages are ignored.
         switch (name) {
-            case nameof(BranchesPage):
+            case "BranchesPage":
                 await _dockItemFactory!.Open<BranchesPageViewModel>("Pages");
                 break;
             
-            case nameof(EmployeesPage):
+            case "EmployeesPage":
                 await _dockItemFactory!.Open<EmployeesPageViewModel>("Pages");
                 break;
             
-            case nameof(NmsServersPage):
+            case "NmsServersPage":
                 await _dockItemFactory!.Open<NmsServersPageViewModel>("Pages");
                 break;
             
-            case nameof(UserManagementPage):
+            case "UserManagementPage":
                 await _dockItemFactory!.Open<UserManagementPageViewModel>("Pages");
                 break;
         }
@@ -136,13 +135,13 @@ public partial class MainWindowViewModel : ViewModelBase {
 
         // On failure no user info is stored and no page is opened.
         if (!response.IsSuccessful) {
-            NotifyError($"Failed to get user info ({response.Error!.ReasonPhrase}).");
+            NotifyError($"Failed to get user info ({response.Error!.Message}).");
             return;
         }
 
         AppConfig.Instance.UserInfo = response.Content;
         NotifySuccess($"User \"{response.Content.Username}\" logged in successfully");
         // Opens the branches page by default once the user is known.
-        await OpenPageAsync(nameof(BranchesPage));
+        await OpenPageAsync("BranchesPage");
     }
 }

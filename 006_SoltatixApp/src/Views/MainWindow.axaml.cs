@@ -5,7 +5,6 @@ using Avalonia.Controls;
 using Avalonia.Interactivity;
 using NP.Ava.UniDockService;
 using Serilog;
-using Soltatix.App.Controls;
 using Soltatix.App.Services;
 using Soltatix.App.ViewModels;
 

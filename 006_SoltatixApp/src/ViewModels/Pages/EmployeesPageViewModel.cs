@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Avalonia.Controls;
+using Avalonia.Platform.Storage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Refit;
@@ -129,7 +130,7 @@ public partial class EmployeesPageViewModel : ViewModelBase
                     DepartmentId = default,
                 },
             },
-            root: root);
+            owner: root);
 
         if (result == FormDialogClosingStrategy.Submit)
         {

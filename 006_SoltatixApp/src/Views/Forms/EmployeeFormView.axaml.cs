@@ -1,7 +1,6 @@
 using Avalonia.Controls;
 using Avalonia.Interactivity;
 using Soltatix.App.ViewModels.Forms;
-using Soltatix.App.Models.Common;
 using Avalonia.Platform.Storage;
 
 namespace Soltatix.App.Views.Forms

@@ -6,7 +6,6 @@ using Soltatix.App.Models;
 using Soltatix.App.Services;
 using Soltatix.App.ViewModels.Pages;
 using Soltatix.Utils;
-using static Soltatix.ApiClients.Requests.Employee.EmployeesRequest;
 
 namespace Soltatix.App.Views.Pages
 {

@@ -1,0 +1,5 @@
+using Soltatix.App.Models;
+
+namespace Soltatix.App.ViewModels.Forms;
+
+public class LicenseCodeFormViewModel() : FormViewModelBase<LicenseCodeDto>("License code");

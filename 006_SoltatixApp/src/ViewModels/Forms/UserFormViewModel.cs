@@ -1,0 +1,5 @@
+using Soltatix.ApiProtocol.UserDtos;
+
+namespace Soltatix.App.ViewModels.Forms;
+
+public class UserFormViewModel() : FormViewModelBase<UserRequestDto>("User");
