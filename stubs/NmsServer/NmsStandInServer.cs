@@ -1,5 +1,6 @@
 // Stand-in for an NMS video server: answers the questions of Soltatix.Integrations.NmsVss from the
 // streams of its data file. Each connection logs in with a user name and the MD5 of its password.
+using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -41,7 +42,14 @@ public sealed class NmsStandInServer(NmsData data) : IDisposable
     private readonly CancellationTokenSource _stop = new();
     private static readonly Newtonsoft.Json.JsonSerializer Serializer = new();
 
+    private readonly ConcurrentDictionary<CommandParameter, int> _questionCounts = new();
+
     public NmsData Data => data;
+
+    /// <summary>
+    /// How many questions of the parameter the server has received, over all connections.
+    /// </summary>
+    public int QuestionCount(CommandParameter parameter) => _questionCounts.GetValueOrDefault(parameter);
     public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
 
     public void Start(int port = 0)
@@ -84,6 +92,7 @@ public sealed class NmsStandInServer(NmsData data) : IDisposable
             while (!_stop.IsCancellationRequested && reader.Read())
             {
                 var question = Serializer.Deserialize<Command>(reader)!;
+                _questionCounts.AddOrUpdate(question.Parameter, 1, (_, count) => count + 1);
                 var value = question.ParameterValue as JObject;
                 switch (question.Parameter)
                 {
@@ -114,9 +123,13 @@ public sealed class NmsStandInServer(NmsData data) : IDisposable
                         }));
                         break;
                     case CommandParameter.Picture:
-                        var picturePath = value?["Path"]?.ToString() ?? "";
-                        await Send(stream, writeLock, Answer(question, question.Parameter,
-                            Frame(picturePath, FrameType.VideoMJPEG, 0, DateTime.UtcNow)));
+                        // A path the server does not stream gets no answer.
+                        if (Find(value) is { } pictureStream)
+                        {
+                            await Send(stream, writeLock, Answer(question, question.Parameter,
+                                Frame(pictureStream.Path, FrameType.VideoMJPEG, 0, DateTime.UtcNow)));
+                        }
+
                         break;
                     case CommandParameter.PlaybackDaysList:
                         var daysStream = Find(value);
