@@ -1,0 +1,87 @@
+using Avalonia.Controls;
+using Microsoft.Extensions.DependencyInjection;
+using Avalonia.Headless.XUnit;
+using Soltatix.App.Config;
+using Soltatix.App.Services;
+using Soltatix.App.ViewModels;
+using Soltatix.App.Views;
+using Soltatix.Utils;
+using Xunit;
+
+namespace Soltatix.Tests;
+
+/// <summary>
+/// The client's start and its licence check. No key or licence can be had, so each path ends
+/// refused; tries behind the check begin at the main window.
+/// </summary>
+[Collection("server")]
+public class ClientTests(ServerFixture server) : ClientTestBase(server)
+{
+    private static LoginWindow OpenLoginWindow() => Services.GetRequiredService<AppWindowManager>().OpenLoginWindow();
+
+    [AvaloniaFact]
+    public async Task Start_ShowsTheLoginWindow_AndLoginIsRefusedWithoutALicence()
+    {
+        AppConfig.Instance.AccessToken = null;
+        var window = OpenLoginWindow();
+        var vm = (LoginWindowViewModel)window.DataContext!;
+        Assert.True(window.IsVisible);
+        await TestEnvironment.WaitUntil(() => Messages(window).Contains("Failed to download public key file"));
+
+        await vm.LoginCommand.ExecuteAsync(window);
+
+        Assert.Contains("License is not initialized.", Messages(window));
+        Assert.True(Find<Expander>(window).IsExpanded);
+        Assert.Null(AppConfig.Instance.AccessToken);
+        Assert.Null(Services.GetRequiredService<LicenseAccessor>().License);
+        window.Close();
+    }
+
+    [AvaloniaFact]
+    public async Task ReloadLicense_ReportsTheMissingKey()
+    {
+        var window = OpenLoginWindow();
+        await TestEnvironment.WaitUntil(() => Messages(window).Count == 1);
+
+        Click(window, "Reload License");
+
+        await TestEnvironment.WaitUntil(() => Messages(window).Count(m => m == "Failed to download public key file") == 2);
+        Assert.False(File.Exists(SoltatixDirectories.PublicKeyPath));
+        window.Close();
+    }
+
+    [AvaloniaFact]
+    public async Task LicenceCodeDialog_Cancelled_DownloadsNothing()
+    {
+        // A key file without a key: the licence is looked for next, and its code asked for.
+        await File.WriteAllTextAsync(SoltatixDirectories.PublicKeyPath, "no key");
+        try
+        {
+            var window = OpenLoginWindow();
+            var form = await NextForm(window);
+            Assert.Equal("Enter the license code", Find<TextBlock>(form).Text);
+            Type(form, "SOME-CODE");
+
+            Click(form, "Close");
+
+            await TestEnvironment.WaitUntil(() => !form.IsVisible);
+            Assert.False(File.Exists(SoltatixDirectories.LicenseFilePath));
+            Assert.DoesNotContain(Messages(window), m => m.Contains("download", StringComparison.OrdinalIgnoreCase));
+            window.Close();
+        }
+        finally
+        {
+            File.Delete(SoltatixDirectories.PublicKeyPath);
+        }
+    }
+
+    [AvaloniaFact]
+    public async Task MainWindow_GreetsTheSignedInUser_AndStoresTheUserInfo()
+    {
+        var window = await OpenMainWindow();
+
+        Assert.Contains("User \"sysadmin\" logged in successfully", Messages(window));
+        Assert.Equal("sysadmin", AppConfig.Instance.UserInfo!.Username);
+        window.Close();
+    }
+}
