@@ -1,12 +1,15 @@
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Notifications;
-using Avalonia.Interactivity;
+using Avalonia.Headless;
+using Avalonia.Input;
 using Avalonia.VisualTree;
 using Microsoft.Extensions.DependencyInjection;
 using Soltatix.App.Config;
 using Soltatix.App.Services;
+using Soltatix.App.ViewModels;
 using Soltatix.App.Views;
+using NP.Ava.UniDock;
 
 namespace Soltatix.Tests;
 
@@ -32,6 +35,22 @@ public abstract class ClientTestBase(ServerFixture server)
         return window;
     }
 
+    /// <summary>
+    /// Opens a page from the toolbar and waits until its view model shows in the Pages tab group.
+    /// </summary>
+    protected static async Task<T> OpenPage<T>(MainWindow window, string name) where T : class
+    {
+        await ((MainWindowViewModel)window.DataContext!).OpenPageCommand.ExecuteAsync(name);
+        var pages = Find<TabbedDockGroup>(window, g => g.DockId == "Pages");
+        await TestEnvironment.WaitUntil(() => pages.SelectedItem?.Content is T);
+        return (T)pages.SelectedItem!.Content!;
+    }
+
+    /// <summary>
+    /// Waits for a page command that a form dialog holds open, failing if it never finishes.
+    /// </summary>
+    protected static Task Finished(Task command) => command.WaitAsync(TimeSpan.FromSeconds(30));
+
     protected static List<string> Messages(Visual root) =>
         root.GetVisualDescendants().OfType<NotificationCard>().Select(c => c.Content).OfType<Notification>().Select(n => n.Message ?? "").ToList();
 
@@ -49,8 +68,17 @@ public abstract class ClientTestBase(ServerFixture server)
         return form;
     }
 
-    protected static void Click(Window window, string content) =>
-        Find<Button>(window, b => Equals(b.Content, content)).RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+    /// <summary>
+    /// Clicks the button with the given content with the mouse, as a user does.
+    /// </summary>
+    protected static void Click(Window window, string content)
+    {
+        window.UpdateLayout();
+        var button = Find<Button>(window, b => Equals(b.Content, content));
+        var point = button.TranslatePoint(new Point(button.Bounds.Width / 2, button.Bounds.Height / 2), window)!.Value;
+        window.MouseDown(point, MouseButton.Left);
+        window.MouseUp(point, MouseButton.Left);
+    }
 
     protected static void Type(Window window, string text, int textBoxIndex = 0) =>
         window.GetVisualDescendants().OfType<TextBox>().ElementAt(textBoxIndex).Text = text;

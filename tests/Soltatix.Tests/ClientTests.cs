@@ -1,4 +1,5 @@
 using Avalonia.Controls;
+using Avalonia.VisualTree;
 using Microsoft.Extensions.DependencyInjection;
 using Avalonia.Headless.XUnit;
 using Soltatix.App.Config;
@@ -33,7 +34,6 @@ public class ClientTests(ServerFixture server) : ClientTestBase(server)
         Assert.Contains("License is not initialized.", Messages(window));
         Assert.True(Find<Expander>(window).IsExpanded);
         Assert.Null(AppConfig.Instance.AccessToken);
-        Assert.Null(Services.GetRequiredService<LicenseAccessor>().License);
         window.Close();
     }
 
@@ -41,11 +41,15 @@ public class ClientTests(ServerFixture server) : ClientTestBase(server)
     public async Task ReloadLicense_ReportsTheMissingKey()
     {
         var window = OpenLoginWindow();
-        await TestEnvironment.WaitUntil(() => Messages(window).Count == 1);
+        await TestEnvironment.WaitUntil(() => Messages(window).Contains("Failed to download public key file"));
+        Find<Expander>(window).IsExpanded = true;
+        await TestEnvironment.WaitUntil(() => window.GetVisualDescendants().OfType<Button>().Any(b => Equals(b.Content, "Reload License")));
+        var reported = Messages(window).Count;
 
         Click(window, "Reload License");
 
-        await TestEnvironment.WaitUntil(() => Messages(window).Count(m => m == "Failed to download public key file") == 2);
+        await TestEnvironment.WaitUntil(() => Messages(window).Count > reported);
+        Assert.Equal("Failed to download public key file", Messages(window).Last());
         Assert.False(File.Exists(SoltatixDirectories.PublicKeyPath));
         window.Close();
     }

@@ -24,8 +24,10 @@ public class LicenseAccessor
         if (_licenseLoaded && !forceReload)
             return;
         
-        // Cleared first so that a throw below leaves the accessor marked as not loaded.
+        // Cleared first so that a throw below leaves the accessor not loaded, with no licence
+        // from an earlier load left to check.
         _licenseLoaded = false;
+        License = null;
 
         // Both the public key and the licence file must exist before anything is parsed.
         if (!File.Exists(SoltatixDirectories.PublicKeyPath))
