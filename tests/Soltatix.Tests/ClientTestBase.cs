@@ -74,7 +74,11 @@ public abstract class ClientTestBase(ServerFixture server)
     protected static void Click(Window window, string content)
     {
         window.UpdateLayout();
-        var button = Find<Button>(window, b => Equals(b.Content, content));
+        Click(window, Find<Button>(window, b => Equals(b.Content, content)));
+    }
+
+    protected static void Click(Window window, Button button)
+    {
         var point = button.TranslatePoint(new Point(button.Bounds.Width / 2, button.Bounds.Height / 2), window)!.Value;
         window.MouseDown(point, MouseButton.Left);
         window.MouseUp(point, MouseButton.Left);

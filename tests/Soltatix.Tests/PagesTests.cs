@@ -206,11 +206,15 @@ public class PagesTests(ServerFixture server) : ClientTestBase(server)
             await TestEnvironment.WaitUntil(() => page.NmsServers.Count == count + 1);
             Assert.Contains(page.NmsServers, s => s.Port == 6000);
 
-            var editing = page.OpenServerEditFormCommand.ExecuteAsync(server.Id);
+            // The server's group header shows its details and opens its edit form.
+            var header = window.GetVisualDescendants().OfType<DataGridRowGroupHeader>()
+                .Single(h => h.GetVisualDescendants().OfType<TextBox>().Any(t => t.Text == nms.Port.ToString()));
+            Assert.Contains("127.0.0.1", header.GetVisualDescendants().OfType<TextBox>().Select(t => t.Text));
+            Click(window, Find<Button>(header, b => Equals(b.Content, "Edit")));
             form = await NextForm(window);
             Type(form, "6001", 3);
             Click(form, "Submit");
-            await Finished(editing);
+            await TestEnvironment.WaitUntil(() => page.NmsServers.Any(s => s.Id == server.Id && s.Port == 6001));
             Assert.Equal(6001, page.GetServer(server.Id).Port);
             Assert.Contains("Server updated successfully", Messages(window));
             window.Close();
