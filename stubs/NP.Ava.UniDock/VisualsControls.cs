@@ -13,10 +13,10 @@ namespace NP.Ava.Visuals.Controls;
 /// </summary>
 public class AutoGrid : Grid
 {
-    public static readonly AttachedProperty<int> RowProperty =
+    public static new readonly AttachedProperty<int> RowProperty =
         AvaloniaProperty.RegisterAttached<AutoGrid, Control, int>("Row");
 
-    public static readonly AttachedProperty<int> ColumnProperty =
+    public static new readonly AttachedProperty<int> ColumnProperty =
         AvaloniaProperty.RegisterAttached<AutoGrid, Control, int>("Column");
 
     static AutoGrid()
@@ -25,10 +25,10 @@ public class AutoGrid : Grid
         ColumnProperty.Changed.AddClassHandler<Control>((control, _) => Place(control));
     }
 
-    public static int GetRow(Control control) => control.GetValue(RowProperty);
-    public static void SetRow(Control control, int value) => control.SetValue(RowProperty, value);
-    public static int GetColumn(Control control) => control.GetValue(ColumnProperty);
-    public static void SetColumn(Control control, int value) => control.SetValue(ColumnProperty, value);
+    public static new int GetRow(Control control) => control.GetValue(RowProperty);
+    public static new void SetRow(Control control, int value) => control.SetValue(RowProperty, value);
+    public static new int GetColumn(Control control) => control.GetValue(ColumnProperty);
+    public static new void SetColumn(Control control, int value) => control.SetValue(ColumnProperty, value);
 
     protected override Size MeasureOverride(Size availableSize)
     {
