@@ -108,8 +108,9 @@ public sealed class NmsClientTests : IDisposable
             new PlaybackDataRequest { Path = "cam1/main", Count = 3, Time = RecordFrom, State = ECameraState.Playback }));
 
         Assert.Equal("cam1/main", (await described.Task.WaitAsync(TimeSpan.FromSeconds(10))).Path);
-        await TestEnvironment.WaitUntil(() => output.Length > 0 && output.ToArray().Length >= "cam1/main#0:VideoH264_I".Length + 2 * "cam1/main#1:VideoH264_P".Length);
-        Assert.Equal("cam1/main#0:VideoH264_Icam1/main#1:VideoH264_Pcam1/main#2:VideoH264_P", System.Text.Encoding.UTF8.GetString(output.ToArray()));
+        const string frames = "cam1/main#0:VideoH264_Icam1/main#1:VideoH264_Pcam1/main#2:VideoH264_P";
+        await TestEnvironment.WaitUntil(() => output.ToArray().Length >= frames.Length);
+        Assert.Equal(frames, System.Text.Encoding.UTF8.GetString(output.ToArray()));
     }
 
     [Fact]

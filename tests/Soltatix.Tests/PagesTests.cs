@@ -96,12 +96,12 @@ public class PagesTests(ServerFixture server) : ClientTestBase(server)
         window.Close();
     }
 
-    private static async Task<string> Photo(string name)
+    private static string Photo(string name)
     {
         var path = Path.Join(TestEnvironment.Home, name);
         using var bitmap = new WriteableBitmap(new PixelSize(4, 4), new Vector(96, 96), PixelFormat.Bgra8888, AlphaFormat.Premul);
         bitmap.Save(path);
-        return await Task.FromResult(path);
+        return path;
     }
 
     [AvaloniaFact]
@@ -121,8 +121,8 @@ public class PagesTests(ServerFixture server) : ClientTestBase(server)
         comboBoxes[0].SelectedItem = ((List<DepartmentResponseDto>)comboBoxes[0].ItemsSource!).Single(d => d.Id == department.Id);
         comboBoxes[1].SelectedItem = ((List<BranchResponseDto>)comboBoxes[1].ItemsSource!).Single(b => b.Id == branch.Id);
         var photos = FormViewModel<EmployeeFormViewModel>(form).FormModel.SelectedPhotos;
-        photos.Add((await form.StorageProvider.TryGetFileFromPathAsync(new Uri(await Photo("a.png"))))!);
-        photos.Add((await form.StorageProvider.TryGetFileFromPathAsync(new Uri(await Photo("b.png"))))!);
+        photos.Add((await form.StorageProvider.TryGetFileFromPathAsync(new Uri(Photo("a.png"))))!);
+        photos.Add((await form.StorageProvider.TryGetFileFromPathAsync(new Uri(Photo("b.png"))))!);
         await TestEnvironment.WaitUntil(() => form.GetVisualDescendants().OfType<ListBoxItem>().Count() == 2);
         Click(form, "Submit");
         await Finished(adding);
@@ -181,8 +181,10 @@ public class PagesTests(ServerFixture server) : ClientTestBase(server)
             Assert.Equal(["Entrance", "cam2/main/3-3 (cam2/main)"], group.Items.OfType<Soltatix.App.Models.NmsCameraTableDto>().Select(c => c.Name));
 
             await PlaceLicence(page.NmsServers.Count);
-            var (licenceOk, _) = Record.Exception(() => Services.GetRequiredService<LicenseAccessor>().IsEverythingOk()) is null
-                ? Services.GetRequiredService<LicenseAccessor>().IsEverythingOk() : (false, "");
+            // The limit is read, but the licence check still refuses: with no key it cannot verify.
+            bool licenceOk;
+            try { (licenceOk, _) = Services.GetRequiredService<LicenseAccessor>().IsEverythingOk(); }
+            catch (Exception) { licenceOk = false; }
             Assert.False(licenceOk);
             await page.OpenNewServerFormCommand.ExecuteAsync(null);
             Assert.Contains("Maximum number of servers reached", Messages(window));

@@ -82,7 +82,7 @@ public partial class UserManagementPageViewModel : ViewModelBase
             .Where(k => PermissionKey.TryParse(k.Key, out _))
             .GroupBy(k => PermissionKey.Parse(k.Key).ResourceName)
             .Select(resourceGroup => new LabelledPermissionsContext(resourceGroup.Key, resourceGroup
-                .GroupBy(k => PermissionKey.Parse(k.Key).ToWildcard() == PermissionKey.Parse(k.Key) ? null : PermissionKey.Parse(k.Key).ResourceId)
+                .GroupBy(k => PermissionKey.Parse(k.Key).ResourceId)
                 .Select(entity =>
                 {
                     var readKey = entity.Select(k => k.Key).FirstOrDefault(k => PermissionKey.Parse(k).AccessType == AccessType.Read) ?? "";
