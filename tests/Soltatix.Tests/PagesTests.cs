@@ -209,10 +209,11 @@ public class PagesTests(ServerFixture server) : ClientTestBase(server)
             Assert.Contains(page.NmsServers, s => s.Port == 6000);
 
             // The server's group header shows its details and opens its edit form.
-            var header = window.GetVisualDescendants().OfType<DataGridRowGroupHeader>()
-                .Single(h => h.GetVisualDescendants().OfType<TextBox>().Any(t => t.Text == nms.Port.ToString()));
-            Assert.Contains("127.0.0.1", header.GetVisualDescendants().OfType<TextBox>().Select(t => t.Text));
-            Click(window, Find<Button>(header, b => Equals(b.Content, "Edit")));
+            DataGridRowGroupHeader? header = null;
+            await TestEnvironment.WaitUntil(() => (header = window.GetVisualDescendants().OfType<DataGridRowGroupHeader>()
+                .SingleOrDefault(h => h.GetVisualDescendants().OfType<TextBox>().Any(t => t.Text == nms.Port.ToString()))) != null);
+            Assert.Contains("127.0.0.1", header!.GetVisualDescendants().OfType<TextBox>().Select(t => t.Text));
+            Click(window, Find<Button>(header!, b => Equals(b.Content, "Edit")));
             form = await NextForm(window);
             Type(form, "6001", 3);
             Click(form, "Submit");
