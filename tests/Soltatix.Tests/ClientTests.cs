@@ -1,3 +1,4 @@
+using System.Reflection;
 using Avalonia.Controls;
 using Avalonia.VisualTree;
 using Microsoft.Extensions.DependencyInjection;
@@ -27,6 +28,7 @@ public class ClientTests(ServerFixture server) : ClientTestBase(server)
         var window = OpenLoginWindow();
         var vm = (LoginWindowViewModel)window.DataContext!;
         Assert.True(window.IsVisible);
+        Assert.Equal((string.Empty, string.Empty), (vm.LoginRequest.Username, vm.LoginRequest.Password));
         await TestEnvironment.WaitUntil(() => Messages(window).Contains("Failed to download public key file"));
 
         await vm.LoginCommand.ExecuteAsync(window);
@@ -35,6 +37,28 @@ public class ClientTests(ServerFixture server) : ClientTestBase(server)
         Assert.True(Find<Expander>(window).IsExpanded);
         Assert.Null(AppConfig.Instance.AccessToken);
         window.Close();
+    }
+
+    [Fact]
+    public void Config_ThatFailsToLoad_LeavesTheStoredFileAsItIs()
+    {
+        // The loaded instance has stored its file.
+        _ = AppConfig.Instance;
+        var stored = File.ReadAllText(SoltatixDirectories.ClientConfigPath);
+        // A later property of the wrong type fails the load after the first ones were set.
+        const string unreadable = """{ "AccessToken": "token", "BackendUrl": "http://server:5000", "UserInfo": 5 }""";
+        try
+        {
+            File.WriteAllText(SoltatixDirectories.ClientConfigPath, unreadable);
+            var loaded = (AppConfig)typeof(AppConfig).GetMethod("LoadConfig", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null)!;
+
+            Assert.Equal("http://localhost:5000", loaded.BackendUrl);
+            Assert.Equal(unreadable, File.ReadAllText(SoltatixDirectories.ClientConfigPath));
+        }
+        finally
+        {
+            File.WriteAllText(SoltatixDirectories.ClientConfigPath, stored);
+        }
     }
 
     [AvaloniaFact]

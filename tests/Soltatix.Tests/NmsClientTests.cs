@@ -71,6 +71,38 @@ public sealed class NmsClientTests : IDisposable
     }
 
     [Fact]
+    public async Task Queries_AnsweredWithoutAValue_GiveNull()
+    {
+        using var server = new NmsStandInServer(new NmsData { Username = "root", Password = "secret", Version = null! });
+        server.Start();
+        using var client = new NmsClientFactory(NullLoggerFactory.Instance).CreateClient(new NMSServerSettings { Ip = "127.0.0.1", Port = server.Port, Username = "root", Password = "secret" });
+
+        Assert.Null(await client.GetVersionAsync());
+    }
+
+    [Fact]
+    public async Task ServerClosingTheConnection_EndsIt_SoTheNextQueryConnectsAnew()
+    {
+        using var client = CreateClient();
+        await client.GetVersionAsync();
+        // Once stopped, the stand-in answers the next question and then closes the connection.
+        _server.Dispose();
+        await client.GetVersionAsync();
+        await Task.Delay(500);
+
+        using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(10));
+        await Assert.ThrowsAsync<System.Net.Sockets.SocketException>(() => client.GetVersionAsync(timeout.Token));
+    }
+
+    [Fact]
+    public void PlaybackSessionQuestions_AreAnsweredWithTheirOwnParameter()
+    {
+        Assert.Equal(CommandParameter.PlaybackCreateSession, Command.GetAnswerParameter(CommandParameter.PlaybackCreateSession));
+        Assert.Equal(CommandParameter.PlaybackCloseSession, Command.GetAnswerParameter(CommandParameter.PlaybackCloseSession));
+        Assert.Equal(CommandParameter.LoginInfo, Command.GetAnswerParameter(CommandParameter.UserPassword));
+    }
+
+    [Fact]
     public void RegisterHandler_AllowsOneHandlerPerParameter()
     {
         using var client = CreateClient();

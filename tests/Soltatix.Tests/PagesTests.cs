@@ -138,6 +138,15 @@ public class PagesTests(ServerFixture server) : ClientTestBase(server)
         await Finished(editing);
         Assert.Contains(page.Employees, e => e.FullName == name + "x");
 
+        // A refused update is reported, and the photo chosen with it is not uploaded.
+        editing = page.OpenEditEmployeeFormCommand.ExecuteAsync(row.Id);
+        form = await NextForm(window);
+        Type(form, " ");
+        FormViewModel<EmployeeFormViewModel>(form).FormModel.SelectedPhotos.Add((await form.StorageProvider.TryGetFileFromPathAsync(new Uri(Photo("c.png"))))!);
+        Click(form, "Submit");
+        await Finished(editing);
+        Assert.Contains(Messages(window), m => m.StartsWith("Failed to update employee"));
+
         await page.LoadEmployeePhotosCommand.ExecuteAsync(row.Id);
         await TestEnvironment.WaitUntil(() => view.GetVisualDescendants().OfType<Image>().Count(i => i.Source is not null) == 2);
         await page.DeleteEmployeePhotoCommand.ExecuteAsync(page.SelectedEmployee.Photos[0].Id);

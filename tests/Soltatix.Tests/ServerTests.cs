@@ -5,6 +5,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using NmsServer;
 using Soltatix.Api.Db;
+using Soltatix.Api.Repositories;
 using Soltatix.ApiProtocol.Branch;
 using Soltatix.ApiProtocol.Department;
 using Soltatix.ApiProtocol.Employee;
@@ -14,6 +15,7 @@ using Soltatix.ApiProtocol.Permission;
 using Soltatix.ApiProtocol.UserDtos;
 using Soltatix.Models.Entities;
 using Soltatix.Utils.Dtos;
+using Soltatix.Utils.Helpers;
 using Xunit;
 
 namespace Soltatix.Tests;
@@ -143,6 +145,9 @@ public class ServerTests(ServerFixture server)
 
         var updated = await Ok<NmsServerResponseDto>(client.PutAsJsonAsync($"/Api/NmsServers/{created.Id}", NmsServerRequest(branchId, 5556)));
         Assert.Equal(5556, updated.Port);
+        // The same values again change nothing and still succeed; invalid values are refused.
+        await Ok<NmsServerResponseDto>(client.PutAsJsonAsync($"/Api/NmsServers/{created.Id}", NmsServerRequest(branchId, 5556)));
+        Assert.Equal(HttpStatusCode.UnprocessableEntity, (await client.PutAsJsonAsync($"/Api/NmsServers/{created.Id}", NmsServerRequest(branchId, 0))).StatusCode);
         Assert.Contains(await Ok<List<NmsServerResponseDto>>(client.GetAsync("/Api/NmsServers")), s => s.Id == created.Id);
         Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"/Api/NmsServers/{created.Id}")).StatusCode);
         Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync($"/Api/NmsServers/{created.Id}")).StatusCode);
@@ -218,6 +223,13 @@ public class ServerTests(ServerFixture server)
 
         Assert.Contains(await Ok<List<UserResponseDto>>(client.GetAsync("/Api/Users")), u => u.Username == name);
         Assert.Equal(name, (await Ok<UserResponseDto>(client.GetAsync($"/Api/Users/{created.Id}"))).Username);
+        using (var scope = server.Services.CreateScope())
+        {
+            // Stored salted and slow, not as the password's plain SHA-256; the user signs in with it.
+            var stored = scope.ServiceProvider.GetRequiredService<SoltatixDb>().Users.Single(u => u.Id == created.Id).PasswordHash;
+            Assert.NotEqual(CryptoHelpers.CreateSha256Hash("secret"), stored);
+        }
+        using (await server.SignedInClient(name, "secret")) { }
         Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"/Api/Users/{created.Id}")).StatusCode);
         Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync($"/Api/Users/{created.Id}")).StatusCode);
     }
@@ -241,6 +253,10 @@ public class ServerTests(ServerFixture server)
         using var remove = new HttpRequestMessage(HttpMethod.Delete, "/Api/Users/RemovePermission") { Content = JsonContent.Create(new UserPermissionDto(user.Id, ["Department.*.Read"])) };
         Assert.Equal(HttpStatusCode.OK, (await client.SendAsync(remove)).StatusCode);
         Assert.Equal([$"Branch.{branchId}.Read"], (await Ok<UserResponseDto>(client.GetAsync($"/Api/Users/{user.Id}"))).Permissions.Select(p => p.Key));
+
+        // Setting an empty list takes every permission away.
+        await server.Services.GetRequiredService<IPermissionsRepository>().SetPermissionsOfUser(user.Id, []);
+        Assert.Empty((await Ok<UserResponseDto>(client.GetAsync($"/Api/Users/{user.Id}"))).Permissions);
     }
 
     [Fact]

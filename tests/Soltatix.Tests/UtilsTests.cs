@@ -53,12 +53,26 @@ public class UtilsTests
     }
 
     [Fact]
+    public void CryptoHelpers_PasswordHashes_AreSalted_AndVerifyTheirPassword()
+    {
+        var hash = CryptoHelpers.CreatePasswordHash("abc");
+        Assert.NotEqual(hash, CryptoHelpers.CreatePasswordHash("abc"));
+        Assert.True(CryptoHelpers.VerifyPasswordHash("abc", hash));
+        Assert.False(CryptoHelpers.VerifyPasswordHash("abd", hash));
+        // An unsalted hash stored before still verifies.
+        Assert.True(CryptoHelpers.VerifyPasswordHash("abc", CryptoHelpers.CreateSha256Hash("abc")));
+        Assert.False(CryptoHelpers.VerifyPasswordHash("abd", CryptoHelpers.CreateSha256Hash("abc")));
+    }
+
+    [Fact]
     public void CryptoHelpers_TryParseCredentials_SplitsUserAndPasswordOnOneColonOnly()
     {
-        Assert.True(CryptoHelpers.TryParseCredentials(" ann : secret ", out var credentials));
+        static string Base64(string text) => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text));
+        Assert.True(CryptoHelpers.TryParseCredentials(Base64(" ann : secret "), out var credentials));
         Assert.Equal(("ann", "secret"), credentials);
-        Assert.False(CryptoHelpers.TryParseCredentials("ann:se:cret", out credentials));
+        Assert.False(CryptoHelpers.TryParseCredentials(Base64("ann:se:cret"), out credentials));
         Assert.Equal((string.Empty, string.Empty), credentials);
+        Assert.False(CryptoHelpers.TryParseCredentials("ann:secret", out _));
     }
 
     [Fact]

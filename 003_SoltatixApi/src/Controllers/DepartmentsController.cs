@@ -87,14 +87,14 @@ public class DepartmentsController : ControllerBase
         if (string.IsNullOrWhiteSpace(request.Name))
             return TypedResults.UnprocessableEntity("Name is required");
         var (department, error) = await _departmentsService.Update(id, request);
-        // Only not-found and duplicate errors are matched; any other error falls to the default
-        // branch and returns Ok with a department that may be null.
         switch (error)
         {
             case ResourceNotFoundError resourceNotFoundError:
                 return TypedResults.NotFound(resourceNotFoundError.Error);
             case DuplicateResourceError duplicateResourceError:
                 return TypedResults.Conflict(duplicateResourceError.Error);
+            case InternalError internalError:
+                return TypedResults.UnprocessableEntity(internalError.Error);
             default:
                 return TypedResults.Ok(department!);
         }

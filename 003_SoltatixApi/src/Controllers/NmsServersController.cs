@@ -87,7 +87,9 @@ public class NmsServersController : ControllerBase
         if (!isAllowed)
             return TypedResults.Forbid();
         var (server, error) = await _nmsServerService.Update(id, request);
-        // Every service error is reported as 404, whatever its kind.
+        if (error is UnprocessableModelError unprocessableError)
+            return TypedResults.UnprocessableEntity(unprocessableError.Error);
+        // Any other service error is reported as 404, whatever its kind.
         if (error is not null)
             return TypedResults.NotFound(error.Error);
         return TypedResults.Ok(server);

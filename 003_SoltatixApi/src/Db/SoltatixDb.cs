@@ -64,7 +64,7 @@ public class SoltatixDb : DbContext
             {
                 Id = 1,
                 Username = "sysadmin",
-                PasswordHash = CryptoHelpers.CreateSha256Hash("sysadmin"),
+                PasswordHash = CryptoHelpers.CreatePasswordHash("sysadmin"),
                 CreatedTimestamp = DateTime.MinValue
             });
 

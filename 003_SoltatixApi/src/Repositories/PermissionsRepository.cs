@@ -20,7 +20,11 @@ public class PermissionsRepository(IDbContextFactory<SoltatixDb> dbFactory) : IP
 	/// Starts true so the first read fills the cache from the database.
 	/// </summary>
 	private bool _cacheInvalid = true;
-	private readonly ConcurrentBag<Permission> _permissionsCache = [];
+	/// <summary>
+	/// Counts the writes that have saved, so a reload can tell that one saved while it ran.
+	/// </summary>
+	private int _savedWrites;
+	private ConcurrentBag<Permission> _permissionsCache = [];
 
 
 	public async Task<List<Permission>> GetPermissionsOfUser(int userId)
@@ -81,12 +85,14 @@ public class PermissionsRepository(IDbContextFactory<SoltatixDb> dbFactory) : IP
 
 	public async Task AddAsync(Permission entity)
 	{
-		// Flagged before saving, so a failed save still forces a reload.
+		// Flagged before saving, so a failed save still forces a reload, and again once saved, so a
+		// reload that ran meanwhile is done again.
 		_cacheInvalid = true;
 
 		await using var db = await _dbFactory.CreateDbContextAsync();
 		await db.Permissions.AddAsync(entity);
 		await db.SaveChangesAsync();
+		MarkSaved();
 	}
 
 	public async Task AddRangeAsync(IEnumerable<Permission> entities)
@@ -96,6 +102,7 @@ public class PermissionsRepository(IDbContextFactory<SoltatixDb> dbFactory) : IP
 		await using var db = await _dbFactory.CreateDbContextAsync();
 		await db.Permissions.AddRangeAsync(entities);
 		await db.SaveChangesAsync();
+		MarkSaved();
 	}
 
 	public async Task RemoveRangeAsync(IEnumerable<Permission> entities)
@@ -105,6 +112,7 @@ public class PermissionsRepository(IDbContextFactory<SoltatixDb> dbFactory) : IP
 		await using var db = await _dbFactory.CreateDbContextAsync();
 		db.Permissions.RemoveRange(entities);
 		await db.SaveChangesAsync();
+		MarkSaved();
 	}
 
 	public async Task UpdateAsync(Permission entity)
@@ -114,6 +122,7 @@ public class PermissionsRepository(IDbContextFactory<SoltatixDb> dbFactory) : IP
 		await using var db = await _dbFactory.CreateDbContextAsync();
 		db.Permissions.Update(entity);
 		await db.SaveChangesAsync();
+		MarkSaved();
 	}
 
 	public async Task RemoveAsync(Permission entity)
@@ -123,22 +132,28 @@ public class PermissionsRepository(IDbContextFactory<SoltatixDb> dbFactory) : IP
 		await using var db = await _dbFactory.CreateDbContextAsync();
 		db.Permissions.Remove(entity);
 		await db.SaveChangesAsync();
+		MarkSaved();
 	}
 
 	private async Task ReloadCache()
 	{
 		await using var db = await _dbFactory.CreateDbContextAsync();
 
+		var savedWrites = _savedWrites;
 		var allPermissions = await db.Permissions.ToListAsync();
-		// Clear then refill is not atomic; a concurrent reader may see a partial set.
-		_permissionsCache.Clear();
-		foreach (var p in allPermissions)
-		{
-			_permissionsCache.Add(p);
-		}
+		// Swapped in whole, so a concurrent reader or reload sees the old set or the new one, never
+		// a partial or doubled one.
+		_permissionsCache = new ConcurrentBag<Permission>(allPermissions);
 
-		// Set only after the refill completes, so a thrown query leaves the cache invalid.
-		_cacheInvalid = false;
+		// Set only after the refill completes, so a thrown query leaves the cache invalid; a write
+		// that saved while the query ran leaves it invalid too.
+		_cacheInvalid = savedWrites != _savedWrites;
+	}
+
+	private void MarkSaved()
+	{
+		Interlocked.Increment(ref _savedWrites);
+		_cacheInvalid = true;
 	}
 
 	public async Task<List<string>> SetPermissionsOfUser(int userId, List<string> permissionKeys)
@@ -165,7 +180,10 @@ public class PermissionsRepository(IDbContextFactory<SoltatixDb> dbFactory) : IP
 
 		if (keysConverted.Count == 0)
 		{
-			// An empty list also returns before saving, so existing permissions stay.
+			// An empty list only removes the existing permissions.
+			_cacheInvalid = true;
+			await db.SaveChangesAsync();
+			MarkSaved();
 			return [];
 		}
 
@@ -180,6 +198,7 @@ public class PermissionsRepository(IDbContextFactory<SoltatixDb> dbFactory) : IP
 
 		// Removal and insert go out in one SaveChanges call.
 		var inserted = await db.SaveChangesAsync();
+		MarkSaved();
 		// Zero affected rows yields an empty list, same as the failure paths.
 		return inserted == 0 ? [] : keysConverted.Select(p => p.ToString()).ToList();
 	}

@@ -24,7 +24,7 @@ public class AuthService(IDbContextFactory<SoltatixDb> dbFactory, IOptions<Token
     {
         await using var db = await dbFactory.CreateDbContextAsync();
         var user = await db.Users.AsNoTracking().FirstOrDefaultAsync(u => u.Username == request.Username);
-        if (user is null || user.PasswordHash != CryptoHelpers.CreateSha256Hash(request.Password))
+        if (user is null || !CryptoHelpers.VerifyPasswordHash(request.Password, user.PasswordHash))
         {
             return (null, new ResourceNotFoundError("Invalid username or password"));
         }

@@ -222,6 +222,12 @@ public class NmsServerService
     public async Task<(NmsServerResponseDto? server, ServiceError? error)> Update(int id, NmsServerRequestDto request)
     {
         await using var db = await _dbFactory.CreateDbContextAsync();
+        // Checked as in Create, before the null-forgiving assignments below.
+        if (!request.IsValid())
+        {
+            return (null, new UnprocessableModelError("Model is invalid."));
+        }
+
         // This query is tracked so the property assignments below are written by SaveChangesAsync.
         var nmsServer = await db.NmsServers.FirstOrDefaultAsync(s => s.Id == id);
         if (nmsServer == null)
@@ -236,7 +242,8 @@ public class NmsServerService
         nmsServer.RtspPort = request.RtspPort;
         nmsServer.BranchId = request.BranchId;
 
-        var saved = await db.SaveChangesAsync() > 0;
+        // Values equal to the stored ones change no row, which is no failure.
+        var saved = !db.ChangeTracker.HasChanges() || await db.SaveChangesAsync() > 0;
         if (!saved)
         {
             _logger.LogError("Could not update NMS server with id {Id}", id);

@@ -38,7 +38,7 @@ public class UsersService
         {
             Username = request.Username,
             CreatedTimestamp = DateTime.UtcNow,
-            PasswordHash = CryptoHelpers.CreateSha256Hash(request.Password),
+            PasswordHash = CryptoHelpers.CreatePasswordHash(request.Password),
             MonitoringWindows = new List<MonitoringWindow>
             {
                 new()

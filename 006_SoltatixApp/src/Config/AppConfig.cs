@@ -78,7 +78,11 @@ public class AppConfig
                 lock (Lock)
                 {
                     if (_instance is null)
+                    {
                         _instance = LoadConfig();
+                        // Writes the defaults only where no file is stored yet.
+                        _instance.ReinitializeFile(false);
+                    }
                 }
 
             return _instance;
@@ -110,8 +114,8 @@ public class AppConfig
             if (File.Exists(SoltatixDirectories.ClientConfigPath))
             {
                 var json = File.ReadAllText(SoltatixDirectories.ClientConfigPath);
-                // Deserializing goes through the public setters, and each of them calls
-                // SaveConfig, which rewrites the file while it is being loaded.
+                // Deserializing goes through the public setters; their SaveConfig leaves the file
+                // alone, as the instance is not loaded yet.
                 var data = JsonSerializer.Deserialize<AppConfig>(json);
                 // A file with the JSON literal null falls back to the local default address.
                 if (data is null)
@@ -126,7 +130,7 @@ public class AppConfig
         catch (Exception ex)
         {
             // Read or parse errors are only written to the console, and the defaults below are
-            // used.
+            // used without overwriting the stored file.
             Console.WriteLine("Error loading config: " + ex.Message);
         }
 
@@ -138,6 +142,11 @@ public class AppConfig
 
     private void SaveConfig()
     {
+        // Only the loaded instance writes, so an instance being loaded or made as a fallback
+        // cannot overwrite the stored settings.
+        if (!ReferenceEquals(this, _instance))
+            return;
+
         try
         {
             var json = JsonSerializer.Serialize(this, _jsonOptions);

@@ -28,7 +28,7 @@ public partial class LoginWindowViewModel : ViewModelBase {
         _appWindowManager = appWindowManager;
         _dialogService = dialogService;
         _licenseAccessor = licenseAccessor;
-        _loginRequest = new LoginRequestDto("sysadmin", "sysadmin");
+        _loginRequest = new LoginRequestDto(string.Empty, string.Empty);
         _backendUrl = AppConfig.Instance.BackendUrl ?? string.Empty;
     }
 

@@ -181,6 +181,8 @@ public class Command
             CommandParameter.CameraThermal => CommandParameter.CameraThermal,
             CommandParameter.Disconnect => CommandParameter.Disconnect,
             CommandParameter.Connect => CommandParameter.Connect,
+            CommandParameter.PlaybackCreateSession => CommandParameter.PlaybackCreateSession,
+            CommandParameter.PlaybackCloseSession => CommandParameter.PlaybackCloseSession,
             _ => throw new ArgumentOutOfRangeException()
         };
 }

@@ -50,10 +50,9 @@ public sealed class PlaybackForwarder : INmsMessageProcessor
                 HandleLiveData(jp.ToObject<LiveDataPackage>()!);
                 break;
             default:
-                // The placeholder says CommandParameter but the value logged is ParameterValue.
                 _logger.LogWarning(
                     "Unhandled command {CommandParameter}",
-                    command.ParameterValue);
+                    command.Parameter);
                 break;
         }
 

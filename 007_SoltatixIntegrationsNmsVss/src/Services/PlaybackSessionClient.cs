@@ -40,8 +40,8 @@ public class PlaybackSessionClient : IDisposable
     }
 
     /// <summary>
-    /// Starts the request loop without awaiting it and always returns true; failures from
-    /// SendCommand other than cancellation are not observed here.
+    /// Starts the request loop without awaiting it and always returns true; a failure from
+    /// SendCommand ends the loop and is logged.
     /// </summary>
     public bool Start()
     {
@@ -84,6 +84,10 @@ public class PlaybackSessionClient : IDisposable
         catch (OperationCanceledException)
         {
             _logger.LogWarning("Requesting frames task got canceled");
+        }
+        catch (Exception ex)
+        {
+            _logger.LogError(ex, "Requesting frames failed");
         }
     }
 

@@ -153,6 +153,8 @@ public partial class EmployeesPageViewModel : ViewModelBase
                 if (!uploadPhotosResponse.IsSuccessStatusCode)
                 {
                     NotifyError("Failed to upload photos for employee: " + uploadPhotosResponse.ReasonPhrase);
+                    // The employee was created all the same, so the table shows it.
+                    await ReloadData();
                     return;
                 }
             }
@@ -248,9 +250,7 @@ public partial class EmployeesPageViewModel : ViewModelBase
         {
             // Update employee
             var updateEmployeeResponse = await _employeesApiClient.Update(employeeId, data);
-            // A failed update is reported only when no photos were chosen; with photos, the flow
-            // goes on to the upload and its own result decides the message.
-            if (!updateEmployeeResponse.IsSuccessful && data.SelectedPhotos.Count == 0)
+            if (!updateEmployeeResponse.IsSuccessful)
             {
                 NotifyError("Failed to update employee: " + updateEmployeeResponse.ReasonPhrase);
                 return;

@@ -7,6 +7,8 @@ namespace Soltatix.App.Views.Pages;
 
 public partial class NmsServersPageView : SoltatixPageView
 {
+    private NmsServersPageViewModel? _subscribedVm;
+
     public NmsServersPageView()
     {
         InitializeComponent();
@@ -26,6 +28,10 @@ public partial class NmsServersPageView : SoltatixPageView
                 // needs the page view model before grouped rows render.
                 converter.PageVm = vm;
             }
+
+            // Subscribed once per view model, so loading the page again adds no second handler.
+            if (ReferenceEquals(_subscribedVm, vm)) return;
+            _subscribedVm = vm;
 
             // Listen for when the ViewModel finishes loading the list of servers and cameras
             vm.PropertyChanged += (_, args) =>

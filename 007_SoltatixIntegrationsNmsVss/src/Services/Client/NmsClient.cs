@@ -14,8 +14,8 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
 {
     private readonly NMSServerSettings _serverSettings;
     /// <summary>
-    /// Keyed by question id; an entry is removed by the matching answer, by cancellation, or by
-    /// Dispose.
+    /// Keyed by question id; an entry is removed by the matching answer, by cancellation, by a
+    /// failed send, or by Dispose.
     /// </summary>
     private readonly ConcurrentDictionary<int, TaskCompletionSource<Command>> _pendingResponses;
     private readonly ILoggerFactory _loggerFactory;
@@ -193,12 +193,12 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
         // Continuations run asynchronously so that awaiting code does not run inline on the TCP
         // reader loop that completes the source.
         var tcs = new TaskCompletionSource<Command>(TaskCreationOptions.RunContinuationsAsynchronously);
+        var registration = default(CancellationTokenRegistration);
         if (token.CanBeCanceled)
         {
             token.ThrowIfCancellationRequested();
-            // The registration is never disposed, so it stays attached to the token after the
-            // answer arrives; by then TrySetCanceled does nothing.
-            token.Register(
+            // Disposed once the query ends, so nothing stays attached to a long-lived token.
+            registration = token.Register(
                 () =>
                 {
                     _pendingResponses.TryRemove(question.Id, out _);
@@ -206,16 +206,27 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
                 });
         }
 
+        using var queryRegistration = registration;
         // Registered before sending so that a fast answer cannot arrive before the id is known.
         _pendingResponses.TryAdd(question.Id, tcs);
-        var client = await GetInnerClient();
-        await client.SendCommand(question);
+        try
+        {
+            var client = await GetInnerClient();
+            await client.SendCommand(question);
+        }
+        catch
+        {
+            // Nothing will answer a question that was not sent.
+            _pendingResponses.TryRemove(question.Id, out _);
+            throw;
+        }
+
         var result = await tcs.Task;
 
-        // A null value does not match T, but T? allows a null answer through as default; any other
-        // type mismatch throws InvalidCastException.
+        // A null answer value gives default; any other type mismatch throws InvalidCastException.
         return result.ParameterValue switch
         {
+            null => default,
             T p => p,
             _ => throw NmsClientThrowHelper.InvalidParameterValueCast(typeof(T))
         };
@@ -247,21 +258,30 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
 
             _logger.LogInformation("NMS TCP connection has been established, trying to login...");
 
-            // Username and password questions use id 0 and are answered only by the LoginInfo
-            // answer.
-            await innerL.SendCommand(
-                Command.Question(0, CommandParameter.UserName, _serverSettings.Username));
-
-            await innerL.SendCommand(
-                Command.Question(0, CommandParameter.UserPassword, _passwordHash));
-
-            // Waits without a timeout; if the server never sends LoginInfo, the caller waits until
-            // the connection ends.
-            var isLoggedIn = await loginHandler.Completion;
-            if (!isLoggedIn)
+            try
             {
-                _logger.LogWarning("Login failed");
-                throw NmsClientThrowHelper.InvalidCredentials();
+                // Username and password questions use id 0 and are answered only by the LoginInfo
+                // answer.
+                await innerL.SendCommand(
+                    Command.Question(0, CommandParameter.UserName, _serverSettings.Username));
+
+                await innerL.SendCommand(
+                    Command.Question(0, CommandParameter.UserPassword, _passwordHash));
+
+                // Waits without a timeout; if the server never sends LoginInfo, the caller waits until
+                // the connection ends.
+                var isLoggedIn = await loginHandler.Completion;
+                if (!isLoggedIn)
+                {
+                    _logger.LogWarning("Login failed");
+                    throw NmsClientThrowHelper.InvalidCredentials();
+                }
+            }
+            catch
+            {
+                // A connection that did not log in is closed, and its reader loop with it.
+                innerL.Dispose();
+                throw;
             }
 
             // Publishes the new connection only if _inner still holds the instance read earlier.

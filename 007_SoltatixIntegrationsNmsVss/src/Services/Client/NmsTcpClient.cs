@@ -127,8 +127,10 @@ internal sealed class NmsTcpClient : IDisposable
                     CloseInput = false
                 };
 
+                var readAny = false;
                 while (await reader.ReadAsync(token))
                 {
+                    readAny = true;
                     // A null document throws, which ends the reader loop and, through Start, the
                     // whole connection.
                     var command = Serializer.Deserialize<Command>(reader) ??
@@ -145,6 +147,11 @@ internal sealed class NmsTcpClient : IDisposable
                     // received.
                     await _messageProcessor.Handle(command);
                 }
+
+                // A new reader that reads nothing is at the end of the stream: the server has closed
+                // the connection, so the loop ends and Start disposes it.
+                if (!readAny)
+                    break;
             }
         }
         catch (Exception exn) when (exn is not OperationCanceledException)
