@@ -134,14 +134,14 @@ namespace CompiledAvaloniaXaml
 
     internal static class XamlIlHelpers
     {
-        public static object? jp() => typeof(Binding).GetProperty(nameof(Binding.RelativeSource));
+        public static object? RelativeSourceProperty() => typeof(Binding).GetProperty(nameof(Binding.RelativeSource));
 
-        public static object? jm() => typeof(MultiBinding).GetProperty(nameof(MultiBinding.Bindings));
+        public static object? BindingsProperty() => typeof(MultiBinding).GetProperty(nameof(MultiBinding.Bindings));
     }
 
     internal static class XamlDynamicSetters
     {
-        public static void ke(AvaloniaObject target, BindingPriority priority, Binding binding)
+        public static void SetOverlayContent(AvaloniaObject target, BindingPriority priority, Binding binding)
         {
             binding.Priority = priority;
             target.Bind(OverlayBehavior.ContentProperty, binding);

@@ -181,7 +181,7 @@ namespace CompiledAvaloniaXaml
                 var binding = new Binding("NumberDockChildren")
                 {
                     RelativeSource = new RelativeSource(RelativeSourceMode.TemplatedParent),
-                    Converter = (IValueConverter)IntConverters.IsPositiveConverter
+                    Converter = IntConverters.IsPositiveConverter
                 };
 
                 tabSeparator.Bind(Visual.IsVisibleProperty, binding);
