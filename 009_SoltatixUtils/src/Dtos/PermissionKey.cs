@@ -140,7 +140,7 @@ public class PermissionKey : IEquatable<PermissionKey> {
         return obj.GetType() == GetType() && Equals((PermissionKey)obj);
     }
 
-    public override int GetHashCode() => HashCode.Combine(ResourceName, ResourceId, IsWildcard, (int)AccessType);
+    public override int GetHashCode() => HashCode.Combine(ResourceName, ResourceId, IsWildcard, AccessType);
 
     public PermissionKey Copy() => new(ResourceName, ResourceId, AccessType);
 }
