@@ -37,8 +37,8 @@ public sealed class PlaybackForwarder : INmsMessageProcessor
         {
             // The frame payload arrives as a JObject and is only materialised here; a value of any
             // other type falls through to the warning branch.
-            case CommandParameter.PlaybackData when command.ParameterValue is JObject jan:
-                HandlePlaybackData(jan.ToObject<PlaybackDataPackage>()!);
+            case CommandParameter.PlaybackData when command.ParameterValue is JObject playbackData:
+                HandlePlaybackData(playbackData.ToObject<PlaybackDataPackage>()!);
                 break;
             case CommandParameter.Event:
                 _logger.LogTrace("Received event");
@@ -46,8 +46,8 @@ public sealed class PlaybackForwarder : INmsMessageProcessor
             case CommandParameter.StreamDescribe:
                 _logger.LogTrace("StreamInfo {@StreamDescribeBody}", command.ParameterValue);
                 break;
-            case CommandParameter.LiveData when command.ParameterValue is JObject jp:
-                HandleLiveData(jp.ToObject<LiveDataPackage>()!);
+            case CommandParameter.LiveData when command.ParameterValue is JObject liveData:
+                HandleLiveData(liveData.ToObject<LiveDataPackage>()!);
                 break;
             default:
                 _logger.LogWarning(

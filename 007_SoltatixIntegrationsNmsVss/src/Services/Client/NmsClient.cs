@@ -126,16 +126,14 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
 
     public async Task<DataPackage?> GetLastFrame(string cameraPath, CancellationToken token = default)
     {
-        var p = await Query<DataPackage>(
+        // The result is null when the answer carries no value.
+        return await Query<DataPackage>(
             CommandParameter.Picture, 
             new PictureRequest
             {
                 Path = cameraPath,
                 Size = ImageSize.VGA
             }, token);
-
-        // The result is null when the answer carries no value.
-        return p == null ? null : (DataPackage?)p;
     }
 
     /// <summary>
@@ -252,7 +250,7 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
             // this client's Handle.
             var loginHandler = new NmsLoginMessageHandler(fallbackProcessor: this);
 
-            var innerL = await NmsTcpClient.ConnectAsync(
+            var newInner = await NmsTcpClient.ConnectAsync(
                 _serverSettings.Ip, _serverSettings.Port,
                 loginHandler, _loggerFactory.CreateLogger<NmsTcpClient>());
 
@@ -262,10 +260,10 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
             {
                 // Username and password questions use id 0 and are answered only by the LoginInfo
                 // answer.
-                await innerL.SendCommand(
+                await newInner.SendCommand(
                     Command.Question(0, CommandParameter.UserName, _serverSettings.Username));
 
-                await innerL.SendCommand(
+                await newInner.SendCommand(
                     Command.Question(0, CommandParameter.UserPassword, _passwordHash));
 
                 // Waits without a timeout; if the server never sends LoginInfo, the caller waits until
@@ -280,7 +278,7 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
             catch
             {
                 // A connection that did not log in is closed, and its reader loop with it.
-                innerL.Dispose();
+                newInner.Dispose();
                 throw;
             }
 
@@ -289,16 +287,16 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
             // disposed; if the installed one is already dead, retry against it.
             while (true)
             {
-                var res = Interlocked.CompareExchange(ref _inner, innerL, comparand: previousInner);
+                var res = Interlocked.CompareExchange(ref _inner, newInner, comparand: previousInner);
                 if (previousInner == res)
                 {
                     previousInner?.Dispose();
-                    return innerL;
+                    return newInner;
                 }
 
                 if (res is not null && res.Connected)
                 {
-                    innerL.Dispose();
+                    newInner.Dispose();
                     return res;
                 }
 
@@ -342,8 +340,8 @@ public sealed class NmsClient : INmsClient, IDisposable, INmsMessageProcessor
             {
                 CommandParameter.LiveData or 
                 CommandParameter.PlaybackData or
-                CommandParameter.Picture => (object)"<data package>",
-                _ => (object?)command.ParameterValue
+                CommandParameter.Picture => "<data package>",
+                _ => command.ParameterValue
             };
 
             _logger.LogWarning(

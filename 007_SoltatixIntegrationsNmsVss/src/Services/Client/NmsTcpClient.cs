@@ -116,12 +116,11 @@ internal sealed class NmsTcpClient : IDisposable
 
         try
         {
-            var stream = _stream;
             while (!token.IsCancellationRequested)
             {
                 // A new reader is created whenever the current one reaches the end of its content.
                 // Because CloseInput is false, disposing the reader leaves the stream open.
-                using var reader = new BsonDataReader(stream)
+                using var reader = new BsonDataReader(_stream)
                 {
                     SupportMultipleContent = true,
                     CloseInput = false
@@ -170,8 +169,7 @@ internal sealed class NmsTcpClient : IDisposable
 
         try
         {
-            var stream = _stream;
-            using var writer = new BsonDataWriter(stream)
+            using var writer = new BsonDataWriter(_stream)
             {
                 CloseOutput = false
             };
