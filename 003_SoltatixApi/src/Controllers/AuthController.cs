@@ -39,12 +39,12 @@ public class AuthController : ControllerBase
     [HttpGet("Me")]
     public async Task<Results<Ok<UserResponseDto>, BadRequest<string>, UnauthorizedHttpResult>> GetMe()
     {
-        var nameIdStr = User.GetUserId();
+        var userId = User.GetUserId();
 
-        if (nameIdStr == -1)
+        if (userId == -1)
             return TypedResults.Unauthorized();
 
-        var result = await usersService.GetUserAsync(nameIdStr);
+        var result = await usersService.GetUserAsync(userId);
 
         if (result.Error is not null)
             return TypedResults.BadRequest(result.Error.Error);

@@ -139,7 +139,7 @@ public class EmployeesController : ControllerBase
 
         var (employee, error) = await _employeesService.Update(id, request);
         // A missing employee maps to 404, and internal failures map to 422 below.
-        if (error is Soltatix.Api.ServiceErrors.ResourceNotFoundError)
+        if (error is ResourceNotFoundError)
             return TypedResults.NotFound(error.Error);
         if (error is InternalError updateError)
             return TypedResults.UnprocessableEntity(updateError.Error);

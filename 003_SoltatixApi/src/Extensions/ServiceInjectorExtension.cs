@@ -57,20 +57,20 @@ public static class ServiceInjectorExtension
             // vagy a [Scoped(typeof(IMyInterface))]
             if (!myType.IsAbstract && myType.IsClass)
             {
-                var customAttribute = myType.CustomAttributes
+                var scopedAttribute = myType.CustomAttributes
                     .SingleOrDefault(x => x.AttributeType == scopedType);
                 
-                if (customAttribute is not null)
+                if (scopedAttribute is not null)
                 {
                     services.AddScoped(myType);
                 }
                 
-                var customAttributeWithAbstraction = myType.CustomAttributes
+                var scopedAttributeWithAbstraction = myType.CustomAttributes
                     .SingleOrDefault(x => x.AttributeType.IsGenericType &&
                                           x.AttributeType.GetGenericTypeDefinition() == scopedTypeWithAbstraction);
-                if (customAttributeWithAbstraction is not null)
+                if (scopedAttributeWithAbstraction is not null)
                 {
-                    var abstractionType = customAttributeWithAbstraction.AttributeType.GenericTypeArguments
+                    var abstractionType = scopedAttributeWithAbstraction.AttributeType.GenericTypeArguments
                         .SingleOrDefault();
                     if (abstractionType != null)
                     {
@@ -79,19 +79,19 @@ public static class ServiceInjectorExtension
                     }
                 }
 
-                var customAttribute2 = myType.CustomAttributes
+                var transientAttribute = myType.CustomAttributes
                     .SingleOrDefault(x => x.AttributeType == transientType);
-                if (customAttribute2 is not null)
+                if (transientAttribute is not null)
                 {
                     services.AddTransient(myType);
                 }
                 
-                var customAttribute2WithAbstraction = myType.CustomAttributes
+                var transientAttributeWithAbstraction = myType.CustomAttributes
                     .SingleOrDefault(x => x.AttributeType.IsGenericType &&
                                           x.AttributeType.GetGenericTypeDefinition() == transientTypeWithAbstraction);
-                if (customAttribute2WithAbstraction is not null)
+                if (transientAttributeWithAbstraction is not null)
                 {
-                    var abstractionType = customAttribute2WithAbstraction.AttributeType.GenericTypeArguments
+                    var abstractionType = transientAttributeWithAbstraction.AttributeType.GenericTypeArguments
                         .SingleOrDefault();
                     if (abstractionType != null)
                     {
@@ -100,19 +100,19 @@ public static class ServiceInjectorExtension
                     }
                 }
 
-                var customAttribute3 = myType.CustomAttributes
+                var singletonAttribute = myType.CustomAttributes
                     .SingleOrDefault(x => x.AttributeType == singletonType );
-                if (customAttribute3 is not null)
+                if (singletonAttribute is not null)
                 {
                     services.AddSingleton(myType);
                 }
                 
-                var customAttribute3WithAbstraction = myType.CustomAttributes
+                var singletonAttributeWithAbstraction = myType.CustomAttributes
                     .SingleOrDefault(x => x.AttributeType.IsGenericType &&
                                           x.AttributeType.GetGenericTypeDefinition() ==  singletonWithAbstractionType);
-                if (customAttribute3WithAbstraction is not null)
+                if (singletonAttributeWithAbstraction is not null)
                 {
-                    var abstractionType = customAttribute3WithAbstraction.AttributeType.GenericTypeArguments
+                    var abstractionType = singletonAttributeWithAbstraction.AttributeType.GenericTypeArguments
                         .SingleOrDefault();
                     if (abstractionType != null)
                     {
@@ -121,9 +121,9 @@ public static class ServiceInjectorExtension
                     }
                 }
 
-                var customAttribute4 = myType.CustomAttributes
+                var backgroundServiceAttribute = myType.CustomAttributes
                     .SingleOrDefault(x => x.AttributeType == backgroundType);
-                if (customAttribute4 is not null)
+                if (backgroundServiceAttribute is not null)
                 {
                     services.AddTransient(typeof(IHostedService), myType);
                 }

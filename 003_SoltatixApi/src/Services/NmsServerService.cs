@@ -104,15 +104,13 @@ public class NmsServerService
 
         // Client settings come from the stored server record rather than application
         // configuration, so each server is reached with its own credentials.
-        var options = Microsoft.Extensions.Options.Options.Create(new NMSServerSettings
+        var newNmsClient = _nmsClientFactory.CreateClient(settings: new NMSServerSettings
         {
             Ip = nms.Ip,
             Port = nms.Port,
             Username = nms.Username,
             Password = nms.Password
         });
-        
-        var newNmsClient = _nmsClientFactory.CreateClient(settings: options.Value);
         try
         {
             var version = await newNmsClient.GetVersionAsync();

@@ -135,10 +135,9 @@ public class PermissionsService
 
   public async Task<List<string>> SetPermissions(SetPermissionsRequestDto request)
   {
-    // The returned keys are those the repository could not store; an empty list means all were
-    // saved.
-    List<string> failedKeys = await _permissionsRepository.SetPermissionsOfUser(request.UserId, request.Permissions);
-    return failedKeys;
+    // The returned keys are the ones now stored for the user; an empty list means nothing was
+    // added.
+    return await _permissionsRepository.SetPermissionsOfUser(request.UserId, request.Permissions);
   }
 
 }
