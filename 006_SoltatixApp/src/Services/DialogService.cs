@@ -75,6 +75,6 @@ public class DialogService
         var results = await storageProvider.OpenFilePickerAsync(options);
         // Copies the picker's read-only result into a list the caller can modify; an empty list
         // means the picker was cancelled.
-        return results.Select(f => f).ToList();
+        return results.ToList();
     }
 }
