@@ -34,7 +34,7 @@ namespace Soltatix.App.Views
         {
             if (Avalonia.Controls.Design.IsDesignMode) return;
 
-            if(DataContext is not ViewModels.MainWindowViewModel vm)
+            if(DataContext is not MainWindowViewModel vm)
                 return;
             
             // Posted so initialization runs after Loaded returns. Nothing awaits this async
